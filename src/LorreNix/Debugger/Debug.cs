@@ -45,7 +45,7 @@ namespace LorreNix.Debugger
             }
             fullLog += log + "</color>";
 
-            UnityEngine.Debug.Log(fullLog);
+            UnityEngine.Debug.LogError(fullLog);
         }
 
         public static string GetColorHex(DebugType debugType)

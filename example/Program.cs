@@ -1,0 +1,43 @@
+// The start: plays the Unity player's part for the launch scene (the menu, build index 0).
+// Usage: dotnet run --project example [-- frames]   (default: until Application.Quit, at most 600 frames)
+using System;
+using System.IO;
+using UnityEngine;
+
+static class Example
+{
+    static int Main(string[] args)
+    {
+        int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
+        Player.Scenes = new[] { "Menu" };
+        string root = Path.Combine(Path.GetTempPath(), "Program");
+        Player.DataPath = Path.Combine(root, "Data");
+        Player.PersistentDataPath = Path.Combine(root, "PersistentData");
+        Directory.CreateDirectory(Player.DataPath);
+        Directory.CreateDirectory(Player.PersistentDataPath);
+        Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Exception) Environment.ExitCode = 1; };
+
+        BuildMenu();
+        for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
+        Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
+        return Environment.ExitCode;
+    }
+
+    // The launch scene's objects, with their real components.
+    static void BuildMenu()
+    {
+        var camera = new GameObject("Main Camera").AddComponent<Camera>();
+
+        var manager = new GameObject("ApplicationManager");
+        manager.AddComponent<OnlyOneInstance>();
+        manager.AddComponent<ApplyFullscreen>();
+        manager.AddComponent<ApplicationManager>();
+        manager.AddComponent<LoadScene>().m_camera = camera;
+        manager.AddComponent<ChangeScene>();
+        manager.AddComponent<OpenURL>();
+        manager.AddComponent<QLMLicenseSwitcher>().licenceType = QLMLicenseSwitcher.LicenceType.CibleVR;
+        manager.AddComponent<PhysioVR_LoadPannel>();
+        manager.AddComponent<ReturnToMenu>();
+        Debug.Log("Licence file: " + QLMLicenseSwitcher.GetXmlSettingsFile() + ", panel " + manager.GetComponent<PhysioVR_LoadPannel>().GetPannel());
+    }
+}

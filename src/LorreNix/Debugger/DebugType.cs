@@ -1,0 +1,13 @@
+namespace LorreNix.Debugger
+{
+    public enum DebugType
+    {
+        AWAKE,
+        START,
+        EVENT,
+        ACTION,
+        IA,
+        PLATFORM,
+        DEBUG
+    }
+}
