@@ -1,0 +1,7 @@
+// Stand-in for InstantVR's rig component, which its movement scripts are given.
+using UnityEngine;
+
+namespace IVR
+{
+    public class InstantVR : MonoBehaviour { }
+}
