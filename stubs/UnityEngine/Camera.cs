@@ -1,5 +1,5 @@
 // Stand-in for Unity's Camera. Nothing is drawn; current is the camera that a render callback is
-// running for, set by whoever renders.
+// running for, set by the render step of the Player loop.
 namespace UnityEngine
 {
     public class Camera : Behaviour

@@ -55,6 +55,7 @@ namespace UnityEngine
             TickCoroutines(Wait.Frame);
             TickInvokes();
             Broadcast("LateUpdate");
+            Rendering.RenderLoop.Run();
             Broadcast("OnGUI");
             TickCoroutines(Wait.EndOfFrame);
             EndOfFrame();
