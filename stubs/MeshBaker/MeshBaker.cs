@@ -6,7 +6,7 @@ using DigitalOpus.MB.Core;
 using UnityEngine;
 
 // Stands for a ScriptableObject asset in Mesh Baker.
-public class MB2_TextureBakeResults : Object
+public class MB2_TextureBakeResults : ScriptableObject
 {
     public Material resultMaterial;
     internal readonly Dictionary<Material, Rect> m_atlasRects = new Dictionary<Material, Rect>();

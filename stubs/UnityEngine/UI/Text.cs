@@ -7,14 +7,25 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
+        Material m_Material;
+
         public virtual Color color { get; set; } = Color.white;
+        public virtual Material material { get { return m_Material ?? (m_Material = new Material(Shader.Find("UI/Default"))); } set { m_Material = value; } }
+        public virtual Texture mainTexture { get { return null; } }
     }
 
     public abstract class MaskableGraphic : Graphic { }
 
-    public class Image : MaskableGraphic { }
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+    }
 
-    public class RawImage : MaskableGraphic { }
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture { get; set; }
+        public override Texture mainTexture { get { return texture; } }
+    }
 
     public class Text : MaskableGraphic
     {
