@@ -1,7 +1,9 @@
 using System.IO;
+using System.Linq;
 using ES2Internal;
 using Kvant;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.Water;
 using Xunit;
 
@@ -14,7 +16,7 @@ public class RenderTests : UnityTest
     }
 
     [Fact]
-    public void RenderHelpersSetTheCutoffFlagTheArrowAndDrawTheAlphaQuad()
+    public void RenderHelpersSetTheCutoffFlagTheArrowDrawTheAlphaQuadAndLoopTheMovie()
     {
         var image = new GameObject("Progress").AddComponent<MeshRenderer>();
         image.sharedMaterial = new Material(Shader.Find("Progress"));
@@ -22,6 +24,7 @@ public class RenderTests : UnityTest
         var arrow = Make<OnRender>("Arrow", r => WithRenderer(r));
         new GameObject("Main Camera").AddComponent<Camera>();
         var fleche = Make<CameraDeAlpha>("Camera_Fleche", c => c.gameObject.AddComponent<Camera>());
+        var screen = Make<MovieDev>("Movie", m => m.gameObject.AddComponent<RawImage>()).GetComponent<RawImage>();
         Frames(1);
         Assert.Equal(0.3f, image.sharedMaterial.GetFloat("_AlphaCutoff"), 5);
         Assert.Equal(150, image.sortingOrder);
@@ -31,6 +34,51 @@ public class RenderTests : UnityTest
         fleche.GetComponent<Camera>().enabled = false;
         Frames(1);
         Assert.False(arrow.render);
+        var movie = new MovieTexture();
+        screen.texture = movie;
+        Frames(2);
+        Assert.True(movie.loop && movie.isPlaying);
+    }
+
+    // A cube's 24 vertices (each corner once per face meeting there), textured with one colour.
+    static GameObject Cube(string name, Color colour)
+    {
+        var cube = new GameObject(name);
+        cube.AddComponent<MeshFilter>().sharedMesh = new Mesh
+        {
+            vertices = Enumerable.Range(0, 24).Select(i => new Vector3(i & 1, (i >> 1) & 1, (i >> 2) & 1)).ToArray(),
+            uv = Enumerable.Range(0, 24).Select(i => new Vector2(i & 1, (i >> 1) & 1)).ToArray(),
+        };
+        var texture = new Texture2D(2, 2, TextureFormat.RGBA32, false);
+        texture.SetPixels(Enumerable.Repeat(colour, 4).ToArray());
+        cube.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+        cube.GetComponent<MeshRenderer>().sharedMaterial.SetTexture("_MainTex", texture);
+        return cube;
+    }
+
+    [Fact]
+    public void RuntimeBakeAtlasesAndCombinesTheCubesOnClick()
+    {
+        var cubes = new[] { Cube("Red", Color.red), Cube("Green", Color.green) };
+        var target = Make<MB3_TextureBaker>("Baker", b => b.objectsToCombine.AddRange(cubes)).gameObject;
+        var meshBaker = Make<MB3_MeshBaker>("Mesh", null, target.transform);
+        Make<BakeTexturesAtRuntime>("Bake", b => b.target = target);
+        Make<MB_PrepareObjectsForDynamicBatchingDescription>("Description");
+        Make<MB_BatchPrepareObjectsForDynamicBatchingDescription>("Batch description");
+        Frames(1);
+        Assert.Null(meshBaker.GetComponent<MeshFilter>());
+        GUI.QueueClick("Combine textures & build combined mesh");
+        Frames(2);
+        Material result = target.GetComponent<MB3_TextureBaker>().resultMaterial;
+        Assert.Equal("Diffuse", result.shader.name);
+        Assert.Same(result, meshBaker.GetComponent<MeshRenderer>().sharedMaterial);
+        Mesh mesh = meshBaker.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(48, mesh.vertices.Length);
+        Assert.Equal(new[] { 0f, 0.5f, 0.5f, 1f }, new[] { mesh.uv.Take(24), mesh.uv.Skip(24) }.SelectMany(u => new[] { u.Min(t => t.x), u.Max(t => t.x) }));
+        Assert.All(cubes, c => Assert.False(c.GetComponent<Renderer>().enabled));
+        Assert.Contains("Time to bake textures: 0", GUI.Drawn);
+        Assert.Contains(GUI.Drawn, t => t.StartsWith("This scene creates a combined material"));
+        Assert.Contains(GUI.Drawn, t => t.StartsWith("This scene is set up to create a combined material"));
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 using Xunit;
 
 public class UiTests : UnityTest
@@ -87,6 +88,20 @@ public class UiTests : UnityTest
         syncToggle.OnChangeValue(false);
         Assert.Equal(new[] { false, false }, toggles.Select(t => t.isOn));
         Assert.Equal(new[] { false }, raised);
+
+        Slider s1 = Add<Slider>("S1"), s2 = Add<Slider>("S2");
+        (s1.value, s2.value) = (0.6f, 0.3f);
+        var linked = Make<LinkedSliders>("Linked", l => { (l.slider1, l.slider2, l.image) = (s1, s2, Add<Image>("Lock")); });
+        s1.onValueChanged.AddListener(v => linked.ChangeValue1());
+        s2.onValueChanged.AddListener(v => linked.ChangeValue2());
+        Frames(1);
+        linked.ToggleLocked();
+        Frames(9);
+        s1.value = 0.7f;
+        Assert.Equal(0.3f, s2.value);
+        Frames(1);
+        s1.value = 0.8f;
+        Assert.Equal(0.4f, s2.value);
     }
 
     [Theory]
@@ -137,8 +152,9 @@ public class UiTests : UnityTest
     }
 
     [Fact]
-    public void FeedbackStripScrollsAndPanelShowsTheFrameRate()
+    public void FeedbackVisualsFadeScrollAndShowTheFrameRate()
     {
+        var black = Make<BlackScreen>("Black", b => { b.gameObject.AddComponent<SpriteRenderer>(); b.firstDuration = 0.5f; });
         var content = new GameObject("Content");
         var layout = content.AddComponent<HorizontalLayoutGroup>();
         var tile = new GameObject("Tile");
@@ -158,6 +174,14 @@ public class UiTests : UnityTest
         Assert.Equal((-50, 50f), (layout.padding.left, strip.offset));
         Assert.Equal("16.00 FPS", fps.text);
         Assert.Equal(Color.green, fps.color);
+        Assert.Equal((0f, true), (black.GetComponent<SpriteRenderer>().color.a, black.GetState()));
+        Frames(2, 1 / 16f);
+        Assert.False(black.GetState());
+
+        var reticule = Add<Image>("Reticule");
+        reticule.material.color = Color.clear;
+        var fade = Make<FadeReticule>("Fade", f => f.Reticule = reticule.gameObject);
+        Assert.Equal(new[] { 1f, 2f, 3f, 3f }, Enumerable.Range(0, 4).Select(i => { fade.FadeIn(); return reticule.material.color.a; }));
     }
 
     [Theory]
@@ -186,8 +210,25 @@ public class UiTests : UnityTest
     }
 
     [Fact]
-    public void OnlyOvrEventDataIsAVrPointer()
+    public void VrCursorFollowsTheMouseAndClicksTheButtonItTouches()
     {
+        var cursor = Make<VRCursor>("Cursor", c => { c.xSens = c.ySens = 0.01f; c.gameObject.AddComponent<BoxCollider>().isTrigger = true; });
+        var button = Add<Button>("Button");
+        button.gameObject.AddComponent<BoxCollider>();
+        button.transform.position = new Vector3(2, 2, 0);
+        int clicks = 0;
+        button.onClick.AddListener(() => clicks++);
+        foreach (float x in new[] { 200f, 800f })
+        {
+            Input.SetMousePosition(new Vector3(x, 300));
+            Frames(2);
+            Input.SetMouseButton(0, true);
+            Frames(2);
+            Input.SetMouseButton(0, false);
+            Assert.Equal(1, clicks);
+            if (x == 200) Assert.Equal((new Vector3(2, 2, 0), new Vector3(2, 2, 0)), (cursor.transform.position, VRInputModule.cursorPosition));
+        }
+
         PointerEventData vr = new OVRPointerEventData();
         vr.SetSwipeStart(new Vector2(1, 2));
         Assert.Equal(new Vector2(1, 2), vr.GetSwipeStart());
@@ -196,8 +237,10 @@ public class UiTests : UnityTest
     }
 
     [Fact]
-    public void GraphPlayerMovesAtEightyUnitsAndStopsAtTheEdge()
+    public void GraphDemosPlotTheTransientAndMoveThePlayer()
     {
+        Make<TransientExampleGraphScript>("NoGraph");
+        var graph = Make<TransientExampleGraphScript>("Graph", g => g.gameObject.AddComponent<NGraph>()).GetComponent<NGraph>();
         var player = Make<NGraphSimplePlayerScript>("Player");
         Input.SetKey(KeyCode.RightArrow, true);
         Frames(1, 0.1f);
@@ -206,5 +249,10 @@ public class UiTests : UnityTest
         Input.SetKey(KeyCode.DownArrow, true);
         Frames(1, 0.2f);
         Assert.Equal(new Vector3(10, 0, -10), player.transform.position);
+        Assert.Contains("Warning: NGraph component not found.  Aborting.", Log);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+        Assert.Equal(new Vector4(-10, 0, -8, 8), graph.Ranges);
+        var series = (NGraphDataSeriesXyLiveTransient)graph.Series["Transient"];
+        Assert.Equal(new Vector2(0, Mathf.Sin(0.2f) * 7f), series.Data.Last());
     }
 }

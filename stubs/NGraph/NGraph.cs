@@ -6,27 +6,26 @@ using UnityEngine;
 
 public class NGraph : MonoBehaviour
 {
-    readonly List<NGraphDataSeries> m_series = new List<NGraphDataSeries>();
-    internal float m_xMin, m_xMax;
+    // What the host can read back: the series by name and the ranges (xMin, xMax, yMin, yMax).
+    public readonly Dictionary<string, NGraphDataSeries> Series = new Dictionary<string, NGraphDataSeries>();
+    public Vector4 Ranges { get; private set; }
 
-    // The y range only frames the drawing.
     public void setRanges(float xMin, float xMax, float yMin, float yMax)
     {
-        m_xMin = xMin;
-        m_xMax = xMax;
+        Ranges = new Vector4(xMin, xMax, yMin, yMax);
     }
 
     public T addDataSeries<T>(string name, Color color, Object material) where T : NGraphDataSeries, new()
     {
         var series = new T();
-        m_series.Add(series);
+        Series[name] = series;
         return series;
     }
 
     // After the scripts' Update, so a series shows this frame's value.
     void LateUpdate()
     {
-        foreach (NGraphDataSeries s in m_series) s.Tick(this, Time.deltaTime);
+        foreach (NGraphDataSeries s in Series.Values) s.Tick(this, Time.deltaTime);
     }
 }
 
@@ -50,9 +49,9 @@ public class NGraphDataSeriesXyLiveTransient : NGraphDataSeries
         for (int i = Data.Count - 1; i >= 0; i--)
         {
             Vector2 p = Data[i] - new Vector2(m_elapsed, 0f);
-            if (p.x < graph.m_xMin) Data.RemoveAt(i); else Data[i] = p;
+            if (p.x < graph.Ranges.x) Data.RemoveAt(i); else Data[i] = p;
         }
-        Data.Add(new Vector2(graph.m_xMax, UpdateValue));
+        Data.Add(new Vector2(graph.Ranges.y, UpdateValue));
         m_elapsed = 0f;
     }
 }
