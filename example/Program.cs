@@ -2,6 +2,7 @@
 // Usage: dotnet run --project example [-- frames]   (default: until Application.Quit, at most 600 frames)
 using System;
 using System.IO;
+using TMPro;
 using UnityEngine;
 
 static class Example
@@ -18,6 +19,7 @@ static class Example
         Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Exception) Environment.ExitCode = 1; };
 
         BuildMenu();
+        BuildGpLink(root);
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -39,5 +41,16 @@ static class Example
         manager.AddComponent<PhysioVR_LoadPannel>();
         manager.AddComponent<ReturnToMenu>();
         Debug.Log("Licence file: " + QLMLicenseSwitcher.GetXmlSettingsFile() + ", panel " + manager.GetComponent<PhysioVR_LoadPannel>().GetPannel());
+    }
+
+    // The launch scene's GP link: the preferences proxy, and the environment dropdown filled from
+    // the GP's input file (the shipped Input.json, left beside the data folder as the GP does).
+    static void BuildGpLink(string root)
+    {
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Input.json"), Path.Combine(root, "Input.json"), true);
+        new GameObject("PlayerPrefsQProxy").AddComponent<PlayerPrefsQProxyScript>();
+        var environment = new GameObject("EnvironmentDropdown");
+        environment.AddComponent<TMP_Dropdown>();
+        environment.AddComponent<DropdownEnvironmentGetter>();
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using HutongGames.PlayMaker;
+using iTS.Abstracts;
 
 /// <summary>
 /// The script that adds dynamic variable to a communication manager handler

@@ -7,6 +7,7 @@ using HutongGames.PlayMaker;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using iTS.Abstracts;
 
 public class DropdownEnvironmentGetter : MonoBehaviour
 {

@@ -4,6 +4,7 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine.UI;
 using UnityEngine.Rendering;
+using iTS.Abstracts;
 
 
 public class ExportMeasuresToGP : MonoBehaviour

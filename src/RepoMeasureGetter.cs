@@ -1,6 +1,7 @@
 using HutongGames.PlayMaker;
 using System.Collections.Generic;
 using UnityEngine;
+using iTS.Abstracts;
 
 public class RepoMeasureGetter : MonoBehaviour
 {

@@ -319,7 +319,7 @@ public class VVS_RT_Manager: MonoBehaviour
             var value = _value;
             // The first half of the list keeps the given sign and the second half is negated, e.g.
             // a total of 4 with 10 gives 10, 10, -10, -10.
-            if (m_nbr_mesure * 2>= m_total_mesure)
+            if (i * 2>= m_total_mesure)
             {
                 value = -value;
             }

@@ -68,7 +68,9 @@ namespace iTS.Abstracts
 			/// </summary>
 			INPARAMETER = 1 << 0,
 			OUTPARAMETER = 1 << 1,
-			RESULTPARAMETER = 1 << 2
+			RESULTPARAMETER = 1 << 2,
+			GLOBALPARAMETER = 1 << 3,
+			GETPARAMETER = 1 << 4
 		}
 		#endregion
 
