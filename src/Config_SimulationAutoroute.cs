@@ -7,6 +7,15 @@ using UnityEngine;
 public class Config_SimulationAutoroute : MonoBehaviour
 {
 	private static Config_SimulationAutoroute _thisInstance = null;
+	/// <summary>
+	/// Values of controllerType.
+	/// </summary>
+	public static class SimulationControllerType
+	{
+		public const int joypad = 0;
+		public const int wheelSim = 1;
+		public const int wheel = 2;
+	}
 	public bool enableTunnels = false;
 	[Range(0, 4)]
 	public int tunnelDefilementSpeed = 0;

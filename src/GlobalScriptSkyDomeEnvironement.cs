@@ -90,6 +90,8 @@ public class GlobalScript_SkyDomeEnvironement : MonoBehaviour {
         
         // Modulo keeps an out-of-range start ID inside the array; an empty array would fail here.
         actualWeather = weathers[startWithWeatherID % weathers.Length];
+        saved_Weather = needed_Weather = actualWeather;
+        currentWeatherIndex = actualWeather.index;
         if (actualWeather.Activable != null) {
             actualWeather.Activable.GetComponent<RainIntensity>().SetRainIntensity(1.0f);
         }
@@ -147,8 +149,8 @@ public class GlobalScript_SkyDomeEnvironement : MonoBehaviour {
         }
         else if(u == -1){
             weatherTime = weatherLengthInMinutes * 60;
-            // needed_Weather and saved_Weather are set by setNextWeather; a request takes
-            // priority, then a return to the saved weather, else a random pick.
+            // needed_Weather and saved_Weather are set at Start and by setNextWeather; a request
+            // takes priority, then a return to the saved weather, else a random pick.
             if (actualWeather == needed_Weather) {
                 // on ne m'a rien demande
                 if (needed_Weather == saved_Weather) {

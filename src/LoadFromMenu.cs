@@ -36,6 +36,7 @@ public class LoadFromMenu : MonoBehaviour {
             return;
         }
         nb_ias.value = (float) config.vehiculesDensity;
+        ias.isOn = config.vehiculesDensity > 0;
         tunnel.isOn= config.enableTunnels;
         tunnel_speed.value = (float) config.tunnelDefilementSpeed;
         weather.value = config.weatherIndex;

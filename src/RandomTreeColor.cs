@@ -11,7 +11,8 @@ public class RandomTreeColor : MonoBehaviour
 
     void Start()
     {
-
+        _tint = new Color(Random.value, Random.value, Random.value);
+        ExploreChildren(gameObject);
     }
 
     void Update()

@@ -33,7 +33,7 @@ public class SpeedController : MonoBehaviour
     {
         if (carSpeedListener != null)
         {
-            _speed = carSpeedListener.speed;
+            _speed = carSpeedListener.speed / 3.6f;
         }
         // The factor 3.6 converts m/s to km/h. At zero speed the particles get no y velocity.
         _velocityOverLifeTime.yMultiplier = baseMultiplier * _speed * 3.6f;
