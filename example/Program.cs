@@ -18,6 +18,7 @@ static class Example
         Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Exception) Environment.ExitCode = 1; };
 
         BuildMenu();
+        BuildConfig();
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -39,5 +40,11 @@ static class Example
         manager.AddComponent<PhysioVR_LoadPannel>();
         manager.AddComponent<ReturnToMenu>();
         Debug.Log("Licence file: " + QLMLicenseSwitcher.GetXmlSettingsFile() + ", panel " + manager.GetComponent<PhysioVR_LoadPannel>().GetPannel());
+    }
+
+    // The highway simulation's settings, kept across scenes and found by name.
+    static void BuildConfig()
+    {
+        new GameObject("Config_SimulationAutoroute").AddComponent<Config_SimulationAutoroute>();
     }
 }

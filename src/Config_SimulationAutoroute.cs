@@ -8,7 +8,7 @@ public class Config_SimulationAutoroute : MonoBehaviour
 {
 	private static Config_SimulationAutoroute _thisInstance = null;
 	/// <summary>
-	/// Values of controllerType.
+	/// Values of controllerType: joypad, wheelSim (the "_T500" axes), wheel ("Horizontal_458v2").
 	/// </summary>
 	public static class SimulationControllerType
 	{

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Animator: no clips play; the current state is the one last given to Play,
-// by a script or by the host.
+// by a script or by the host; float parameters are kept as set.
 namespace UnityEngine
 {
     public class Animator : Behaviour

@@ -42,7 +42,7 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { m_vectors[name] = value; }
         public Vector4 GetVector(string name) { return m_vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
         public void SetTexture(string name, Texture value) { m_textures[name] = value; }
-        internal Texture GetTexture(string name) { return m_textures.TryGetValue(name, out Texture t) ? t : null; }
+        public Texture GetTexture(string name) { return m_textures.TryGetValue(name, out Texture t) ? t : null; }
 
         public void CopyPropertiesFromMaterial(Material source)
         {

@@ -57,6 +57,7 @@ namespace UnityEngine
             set { System.Array.Resize(ref m_positions, value); }
         }
         public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
+        public Vector3 GetPosition(int index) { return m_positions[index]; }
         public void SetPositions(Vector3[] positions)
         {
             for (int i = 0; i < m_positions.Length && i < positions.Length; i++) m_positions[i] = positions[i];

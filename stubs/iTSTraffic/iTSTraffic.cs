@@ -8,11 +8,11 @@ public class TSTrafficSpawner : MonoBehaviour
 
 public class TSTrafficAI : MonoBehaviour
 {
-    public delegate void UpdateAI(float steering, float brake, float throttle, bool isUpSideDown);
-    public delegate void CarSpeed(out float speed);
+    public delegate void UpdateAIHandler(float steering, float brake, float throttle, bool isUpSideDown);
+    public delegate void CarSpeedHandler(out float speed);
 
-    public UpdateAI OnUpdateAI;
-    public CarSpeed UpdateCarSpeed;
+    public UpdateAIHandler OnUpdateAI;
+    public CarSpeedHandler UpdateCarSpeed;
 }
 
 public class TSSimpleCar_Wheel : MonoBehaviour
