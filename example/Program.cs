@@ -20,6 +20,7 @@ static class Example
 
         BuildMenu();
         BuildGpLink(root);
+        BuildConfig();
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -52,5 +53,11 @@ static class Example
         var environment = new GameObject("EnvironmentDropdown");
         environment.AddComponent<TMP_Dropdown>();
         environment.AddComponent<DropdownEnvironmentGetter>();
+    }
+
+    // The highway simulation's settings, kept across scenes and found by name.
+    static void BuildConfig()
+    {
+        new GameObject("Config_SimulationAutoroute").AddComponent<Config_SimulationAutoroute>();
     }
 }
