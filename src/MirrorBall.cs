@@ -138,12 +138,12 @@ public class MirrorBall : MonoBehaviour
             // Tilts turn 10 degrees per second while held. m_h_rot and m_v_rot track them so H90,
             // V90 and ApplyInitRot can rebuild eulerAngles.
             transform.Rotate(Vector3.right * 10.0f * Time.deltaTime);
-            m_h_rot -= 10.0f * Time.deltaTime;
+            m_h_rot += 10.0f * Time.deltaTime;
         }
         if (Input.GetKey(KeyCode.Keypad9) || Input.GetAxis("Horizontal") > 0.5f)
         {
             transform.Rotate(-Vector3.right * 10.0f * Time.deltaTime);
-            m_h_rot += 10.0f * Time.deltaTime;
+            m_h_rot -= 10.0f * Time.deltaTime;
         }
 
         if (Input.GetKey(KeyCode.KeypadMinus) || Input.GetAxis("Vertical") < -0.5f)

@@ -79,6 +79,7 @@ public class Opto_Planetarium_Programmation : MonoBehaviour
                 if (m_current_state >= 6)
                 {
                     m_quit.SendEvent("Return to Menu");
+                    enabled = false;
                 }
             }
         }
