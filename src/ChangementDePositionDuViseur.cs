@@ -78,7 +78,7 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
             Quaternion SaveLast = CanvasViseurVisuel.transform.rotation;
 
 
-            CanvasViseurVisuel.transform.rotation = SaveViseurPos;
+            CanvasViseurVisuel.transform.localRotation = SaveViseurPos;
 
 
             Initialisationcasque = true;

@@ -53,8 +53,6 @@ void Start () {
 // FixedUpdate is executed at a fixed time step
 void FixedUpdate () {
 
-    //Vide la liste des elements dans le viseur
-    ListeelementDansViseur.Clear();
  
     // Out rays run first so the deny flag is settled before the in rays read it.
     foreach (Transform t in RaycastCibleStockOut.transform) {
@@ -63,6 +61,8 @@ void FixedUpdate () {
      
     }
 
+    //Vide la liste des elements dans le viseur
+    ListeelementDansViseur.Clear();
     //remet l'objet dans le viseur a null, si un nouvel objet rentre, il ajoute l'objet dans la liste
     CibleDansViseur = null;
 
