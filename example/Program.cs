@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 static class Example
 {
@@ -20,6 +21,7 @@ static class Example
 
         BuildMenu();
         BuildGpLink(root);
+        BuildCibleVrManager();
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -52,5 +54,31 @@ static class Example
         var environment = new GameObject("EnvironmentDropdown");
         environment.AddComponent<TMP_Dropdown>();
         environment.AddComponent<DropdownEnvironmentGetter>();
+    }
+
+    // The exercises' persistent session manager, with the session panel's widgets that it reads.
+    static void BuildCibleVrManager()
+    {
+        var manager = new GameObject("CibleVrManager");
+        UnityEngine.Object.DontDestroyOnLoad(manager);
+        var session = manager.AddComponent<SessionParameters>();
+        session.DropDownTailleLigne = Widget<Dropdown>("DropDownTailleLigne");
+        session.DropDownCircuit = Widget<Dropdown>("DropDownCircuit");
+        session.DropDownBezier = Widget<Dropdown>("DropDownBezier");
+        session.DropDownDisparition = Widget<Dropdown>("DropDownDisparition");
+        session.InputFieldSpeed = Widget<InputField>("InputFieldSpeed");
+        session.InputFieldSpeed.GetComponent<InputField>().text = "1";
+        session.SliderReticulesize = Widget<Slider>("SliderReticulesize");
+        session.InputFieldReticulesize = Widget<InputField>("InputFieldReticulesize");
+        session.InputfieldDisparitionIntervale = Widget<InputField>("InputfieldDisparitionIntervale");
+        session.InputfieldDisparitionPendant = Widget<InputField>("InputfieldDisparitionPendant");
+        session.RepositionnementRepetitionsUIText = Widget<Text>("RepositionnementRepetitionsUIText");
+        manager.AddComponent<ApplyParameterWhenCibleVrLoaded>().SceneMenu = "Menu";
+        manager.AddComponent<LoadNextScene>();
+    }
+
+    static GameObject Widget<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>().gameObject;
     }
 }
