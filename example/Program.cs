@@ -2,6 +2,7 @@
 // Usage: dotnet run --project example [-- frames]   (default: until Application.Quit, at most 600 frames)
 using System;
 using System.IO;
+using LorreNix.MotionPlatformPackage;
 using TMPro;
 using UnityEngine;
 
@@ -21,6 +22,7 @@ static class Example
         BuildMenu();
         BuildGpLink(root);
         BuildConfig();
+        BuildMotionPlatform();
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -59,5 +61,18 @@ static class Example
     static void BuildConfig()
     {
         new GameObject("Config_SimulationAutoroute").AddComponent<Config_SimulationAutoroute>();
+    }
+
+    // The motion platforms' manager, kept across scenes, with the ForceSeat seat as its current controller.
+    static void BuildMotionPlatform()
+    {
+        var manager = new GameObject("MotionPlatform_Manager");
+        var seat = new GameObject("MotionSystem_PS_2RM_150").AddComponent<MotionPlatform_Controller>();
+        seat.transform.SetParent(manager.transform);
+        seat.plateformSettings = seat.gameObject.AddComponent<PS_2RM_150_Settings>();
+        seat.plateformFactors = seat.gameObject.AddComponent<MotionPlatform_Factors>();
+        seat.plateformFlexibleMode = seat.gameObject.AddComponent<MotionPlatform_FlexibleMode>();
+        manager.AddComponent<MotionPlatform_Manager>().controller_MotionVR = new MotionVR_BaseController[] { seat, null, null };
+        MotionPlatform_Manager.SetCurrentController(MotionPlatform_Manager.PlatformType.MotionSystem_PS_2RM_150);
     }
 }

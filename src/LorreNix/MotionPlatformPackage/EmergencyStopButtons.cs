@@ -22,7 +22,7 @@ namespace LorreNix.MotionPlatformPackage
             {
                 button.SetActive(false);
             }
-            foreach (GameObject button in Button_EmergencyStop)
+            foreach (GameObject button in Button_Resume)
             {
                 button.SetActive(false);
             }

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using LorreNix.MotionPlatformPackage.Zenvolia_P5MP;
+using LorreNix.MotionPlatformPackage.Prosimu_P5MP;
 
 namespace LorreNix.MotionPlatformPackage
 {
@@ -38,7 +38,7 @@ namespace LorreNix.MotionPlatformPackage
 
         public int COMPort;
 
-        Zenvolia_P5MP_CommunicationManager P5MPManager;
+        Prosimu_P5MP_CommunicationManager P5MPManager;
 
         [Range(1, 100)]
         public int PowerCap;
@@ -48,7 +48,7 @@ namespace LorreNix.MotionPlatformPackage
 
         protected override void Start()
         {
-            P5MPManager = new Zenvolia_P5MP_CommunicationManager(specialPlateformSettings.PLATEFORM_LENGTH_METERS,
+            P5MPManager = new Prosimu_P5MP_CommunicationManager(specialPlateformSettings.PLATEFORM_LENGTH_METERS,
                                                              specialPlateformSettings.PLATEFORM_WIDTH_METERS,
                                                               specialPlateformSettings.VERRIN_LENGTH_METERS,
                                                               specialPlateformSettings.SECURITY_PERCENTAGE);

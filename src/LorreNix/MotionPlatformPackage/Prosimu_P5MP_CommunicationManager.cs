@@ -305,12 +305,8 @@ namespace LorreNix.MotionPlatformPackage
                     if (powerCap == 0)
                         powerCap = 1;
                     // Percent is scaled to 16 bits: 100 gives FFFF and 50 gives 7FFF. The "0" pad
-                    // is meant to give four hex digits, but the test is on powerCap rather than
-                    // the scaled value. For caps up to 100 the hex has four or fewer digits, and
-                    // small caps still come out shorter than four, so Substring(2,2) throws.
-                    // Example: 1 gives "0" + "28F" = "028F", but it is only safe while the scaled
-                    // value is at least 0x100.
-                    string hexa = powerCap < 4096 ? "0" + ((int)((65535 * powerCap) / 100)).ToString("X") : ((int)((65535 * powerCap) / 100)).ToString("X");
+                    // gives four hex digits to a scaled value below 0x1000: 1 gives "028F".
+                    string hexa = (65535 * powerCap) / 100 < 4096 ? "0" + ((int)((65535 * powerCap) / 100)).ToString("X") : ((int)((65535 * powerCap) / 100)).ToString("X");
                     // Same 12-byte AA ... 55 00 framing as position frames, with command 01 04.
                     SendHexToPlatform(new string[] { "AA", "01", "04", hexa.Substring(0, 2), hexa.Substring(2, 2), "00", "00", "00", "00", "00", "55", "00" });
                     return true;
