@@ -2,6 +2,7 @@
 // Usage: dotnet run --project example [-- frames]   (default: until Application.Quit, at most 600 frames)
 using System;
 using System.IO;
+using LorreNix.MotionPlatformPackage;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +24,7 @@ static class Example
         BuildGpLink(root);
         BuildConfig();
         BuildCibleVrManager();
+        BuildMotionPlatform();
         for (int i = 0; i < frames && !Player.QuitRequested; i++) Player.Frame(1f / 60f);
         Debug.Log("Stopped after " + Time.frameCount + " frames" + (Player.QuitRequested ? " (quit)" : ""));
         return Environment.ExitCode;
@@ -87,5 +89,18 @@ static class Example
     static GameObject Widget<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>().gameObject;
+    }
+
+    // The motion platforms' manager, kept across scenes, with the ForceSeat seat as its current controller.
+    static void BuildMotionPlatform()
+    {
+        var manager = new GameObject("MotionPlatform_Manager");
+        var seat = new GameObject("MotionSystem_PS_2RM_150").AddComponent<MotionPlatform_Controller>();
+        seat.transform.SetParent(manager.transform);
+        seat.plateformSettings = seat.gameObject.AddComponent<PS_2RM_150_Settings>();
+        seat.plateformFactors = seat.gameObject.AddComponent<MotionPlatform_Factors>();
+        seat.plateformFlexibleMode = seat.gameObject.AddComponent<MotionPlatform_FlexibleMode>();
+        manager.AddComponent<MotionPlatform_Manager>().controller_MotionVR = new MotionVR_BaseController[] { seat, null, null };
+        MotionPlatform_Manager.SetCurrentController(MotionPlatform_Manager.PlatformType.MotionSystem_PS_2RM_150);
     }
 }
