@@ -1,5 +1,6 @@
 // Stand-in for Unity's JsonUtility, handing on to Newtonsoft.Json with Unity's rules: public fields
-// and [SerializeField] private fields of [Serializable] types, no properties, no dictionaries.
+// and [SerializeField] private fields of [Serializable] types (not the system's own, such as
+// DateTime), no properties, no dictionaries.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +36,7 @@ namespace UnityEngine
                 if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
                 if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
                 if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
-                return t.IsSerializable && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t);
+                return t.IsSerializable && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
             }
         }
 

@@ -1,10 +1,12 @@
 /* Stand-in for a serial line on a pseudo-terminal, loaded with LD_PRELOAD. A pty has no modem
    lines, so Mono's SerialPort.Open fails when it sets DTR / RTS: here the modem-line ioctls succeed
    on a pty, each fd keeping its lines in a table. A read waiting on a pty also wakes when Mono
-   interrupts the thread (Thread.Abort), as it would on a real port. Other calls are passed on. */
+   interrupts the thread (Thread.Abort), as it would on a real port, and a port opened starts with
+   nothing to read, as a real port drops what came while it was closed. Other calls are passed on. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
+#include <fcntl.h>
 #include <poll.h>
 #include <stdarg.h>
 #include <stdint.h>
@@ -12,6 +14,7 @@
 #include <sys/ioctl.h>
 #include <sys/stat.h>
 #include <sys/sysmacros.h>
+#include <termios.h>
 #include <unistd.h>
 
 static int lines[1024];
@@ -41,6 +44,24 @@ int ioctl(int fd, unsigned long request, ...)
     case TIOCMBIC: lines[fd] &= ~*bits; return 0;
     }
     return r;
+}
+
+/* socat holds the pty open, so the bytes a device sent while the code's port was closed would
+   wait there. */
+int open(const char *path, int flags, ...)
+{
+    static int (*next)(const char *, int, ...);
+    mode_t mode = 0;
+    if (flags & (O_CREAT | O_TMPFILE)) {
+        va_list ap;
+        va_start(ap, flags);
+        mode = va_arg(ap, mode_t);
+        va_end(ap);
+    }
+    if (!next) next = (int (*)(const char *, int, ...))dlsym(RTLD_NEXT, "open");
+    int fd = next(path, flags, mode);
+    if (is_pty(fd)) tcflush(fd, TCIFLUSH);
+    return fd;
 }
 
 static void wake(void *efd)
