@@ -386,11 +386,11 @@ public class CalculHeadAmplitude : MonoBehaviour
         {
             // With a baseline under 180, x values from the baseline up to baseline+180 count as
             // down. Exact equality sets nothing, so the previous direction is kept.
-            if ((RotationHeadEuler.x > BaseVectorEuler.x && RotationHeadEuler.x < BaseVectorEuler.x + 180) || (RotationHeadEuler.x < BaseVectorEuler.x && RotationHeadEuler.x > 0))
+            if (RotationHeadEuler.x > BaseVectorEuler.x && RotationHeadEuler.x < BaseVectorEuler.x + 180)
             {
                 this.SensX = "Bas";
             }
-            if (RotationHeadEuler.x > BaseVectorEuler.x + 180 && RotationHeadEuler.x < 360)
+            if ((RotationHeadEuler.x > BaseVectorEuler.x + 180 && RotationHeadEuler.x < 360) || (RotationHeadEuler.x < BaseVectorEuler.x && RotationHeadEuler.x > 0))
             {
                 this.SensX = "Haut";
             }
@@ -433,11 +433,11 @@ public class CalculHeadAmplitude : MonoBehaviour
         RotationHeadEuler.y = BaseVectorEuler.y;
         if (BaseVectorEuler.z < 180)
         {
-            if ((RotationHeadEuler.z > BaseVectorEuler.z && RotationHeadEuler.z < BaseVectorEuler.z + 180) || (RotationHeadEuler.z < BaseVectorEuler.z && RotationHeadEuler.z > 0))
+            if (RotationHeadEuler.z > BaseVectorEuler.z && RotationHeadEuler.z < BaseVectorEuler.z + 180)
             {
                 this.SensZ = "Gauche2";
             }
-            if (RotationHeadEuler.z > BaseVectorEuler.z + 180 && RotationHeadEuler.z < 360)
+            if ((RotationHeadEuler.z > BaseVectorEuler.z + 180 && RotationHeadEuler.z < 360) || (RotationHeadEuler.z < BaseVectorEuler.z && RotationHeadEuler.z > 0))
             {
                 this.SensZ = "Droite2";
             }
