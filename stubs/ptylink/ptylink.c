@@ -1,8 +1,9 @@
 /* Stand-in for a serial line on a pseudo-terminal, loaded with LD_PRELOAD. A pty has no modem
    lines, so Mono's SerialPort.Open fails when it sets DTR / RTS: here the modem-line ioctls succeed
    on a pty, each fd keeping its lines in a table. A read waiting on a pty also wakes when Mono
-   interrupts the thread (Thread.Abort), as it would on a real port, and a port opened starts with
-   nothing to read, as a real port drops what came while it was closed. Other calls are passed on. */
+   interrupts the thread (Thread.Abort), as it would on a real port, its read timeout holds through
+   the runtime's signals, and a port opened starts with nothing to read, as a real port drops what
+   came while it was closed. Other calls are passed on. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
@@ -15,6 +16,7 @@
 #include <sys/stat.h>
 #include <sys/sysmacros.h>
 #include <termios.h>
+#include <time.h>
 #include <unistd.h>
 
 static int lines[1024];
@@ -88,7 +90,17 @@ int poll(struct pollfd *fds, nfds_t n, int timeout)
     if (efd < 0) return next(fds, n, timeout);
     struct pollfd both[2] = { fds[0], { efd, POLLIN, 0 } };
     install(wake, (void *)(intptr_t)efd, &interrupted);
-    int r = interrupted ? 0 : next(both, 2, timeout);
+    struct timespec start, now;
+    clock_gettime(CLOCK_MONOTONIC, &start);
+    int r = 0, left = timeout;
+    /* A signal (the GC's) only pauses the wait: it goes on for the time left, so the port's read
+       timeout holds. */
+    while (!interrupted && (r = next(both, 2, left)) == -1 && errno == EINTR && !both[1].revents) {
+        if (timeout < 0) continue;
+        clock_gettime(CLOCK_MONOTONIC, &now);
+        left = timeout - (int)((now.tv_sec - start.tv_sec) * 1000 + (now.tv_nsec - start.tv_nsec) / 1000000);
+        if (left < 0) left = 0;
+    }
     int saved = errno;
     uninstall(&interrupted);
     close(efd);
