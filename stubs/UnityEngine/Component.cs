@@ -51,8 +51,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
@@ -67,7 +65,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Player.Invoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Player.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Player.CancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
         public static bool GetButton(string name) { return s_buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return s_buttonsDown.Contains(name); }
-        public static bool GetButtonUp(string name) { return s_buttonsUp.Contains(name); }
         public static float GetAxis(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
         public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }

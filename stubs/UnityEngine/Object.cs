@@ -18,8 +18,6 @@ namespace UnityEngine
         public virtual string name { get { return m_name; } set { m_name = value; } }
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return m_id; }
-
         internal Object ShallowCopy()
         {
             var copy = (Object)MemberwiseClone();

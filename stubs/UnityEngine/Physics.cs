@@ -116,19 +116,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-
-        internal override Bounds WorldBounds()
-        {
-            Vector3 s = transform.lossyScale;
-            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-            return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-        }
-    }
-
     // Values set are read back; nothing is simulated.
     public class Rigidbody : Component
     {

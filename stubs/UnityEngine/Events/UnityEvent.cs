@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> m_calls = new List<Delegate>();
-        public void RemoveAllListeners() { m_calls.Clear(); }
     }
 
     [Serializable]

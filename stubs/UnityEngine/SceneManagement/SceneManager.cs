@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
         internal int handle { get { return m_handle; } }
         public string name { get { return SceneManager.Info(m_handle)?.Name; } }
         public int buildIndex { get { return SceneManager.Info(m_handle)?.BuildIndex ?? -1; } }
-        public bool isLoaded { get { return SceneManager.Info(m_handle)?.Loaded ?? false; } }
-        public bool IsValid() { return SceneManager.Info(m_handle) != null; }
         public GameObject[] GetRootGameObjects()
         {
             int h = m_handle;
@@ -32,7 +30,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        internal class SceneInfo { public int Handle; public string Name; public int BuildIndex; public bool Loaded = true; }
+        internal class SceneInfo { public int Handle; public string Name; public int BuildIndex; }
 
         static readonly List<SceneInfo> s_scenes = new List<SceneInfo>();
         static readonly List<KeyValuePair<SceneInfo, LoadSceneMode>> s_pendingLoads = new List<KeyValuePair<SceneInfo, LoadSceneMode>>();
@@ -87,12 +85,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static Scene GetActiveScene() { return new Scene(s_active.Handle); }
-        public static Scene GetSceneAt(int index) { return new Scene(s_scenes.Where(s => s != s_dontDestroy).ElementAt(index).Handle); }
-        public static Scene GetSceneByName(string name)
-        {
-            SceneInfo info = s_scenes.Find(s => s.Name == name && s != s_dontDestroy);
-            return new Scene(info == null ? 0 : info.Handle);
-        }
 
         public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
@@ -160,7 +152,6 @@ namespace UnityEngine.SceneManagement
         static void Close(SceneInfo info)
         {
             foreach (GameObject go in new Scene(info.Handle).GetRootGameObjects()) Player.DestroyNow(go);
-            info.Loaded = false;
             s_scenes.Remove(info);
         }
     }
