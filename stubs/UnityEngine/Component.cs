@@ -64,7 +64,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Player.StopCoroutines(this, c => c.MethodName == methodName); }
         public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
         public void CancelInvoke() { Player.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Player.CancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }

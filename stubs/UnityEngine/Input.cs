@@ -24,9 +24,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return Has(s_keys, key); }
         public static bool GetKeyDown(KeyCode key) { return Has(s_keysDown, key); }
         public static bool GetKeyUp(KeyCode key) { return Has(s_keysUp, key); }
-        public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
         public static bool GetButton(string name) { return s_buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return s_buttonsDown.Contains(name); }
         public static float GetAxis(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }

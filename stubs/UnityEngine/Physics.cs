@@ -66,9 +66,7 @@ namespace UnityEngine
         // Trigger messages reach every script on the object, disabled ones included, as in Unity.
         static void Send(Collider to, string message, Collider other)
         {
-            if (to.m_destroyed) return;
-            foreach (Component c in to.gameObject.m_components.ToArray())
-                if (c is MonoBehaviour) Player.Send(c, message, other);
+            if (!to.m_destroyed) to.gameObject.SendMessage(message, other);
         }
 
         internal static void Reset() { s_overlaps.Clear(); }

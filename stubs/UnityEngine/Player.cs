@@ -31,7 +31,7 @@ namespace UnityEngine
         static float s_fixedAccumulator;
         static bool s_inFrame;
 
-        class Invocation { public MonoBehaviour Owner; public string Method; public float Time; public float Repeat; }
+        class Invocation { public MonoBehaviour Owner; public string Method; public float Time; }
 
         // Runs one frame of the player loop, then advances Time.
         public static void Frame(float deltaTime)
@@ -289,7 +289,6 @@ namespace UnityEngine
             switch (co.Waiting)
             {
                 case WaitForSeconds w: return Time.time >= co.Until;
-                case CustomYieldInstruction c: return !c.keepWaiting;
                 case Coroutine other: return other.Done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -298,9 +297,9 @@ namespace UnityEngine
 
         // Invoke
 
-        internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
-            s_invokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.time + delay, Repeat = repeat });
+            s_invokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.time + delay });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
@@ -316,7 +315,7 @@ namespace UnityEngine
             {
                 if (inv.Owner.m_destroyed) { s_invokes.Remove(inv); continue; }
                 if (Time.time < inv.Time) continue;
-                if (inv.Repeat > 0) inv.Time += inv.Repeat; else s_invokes.Remove(inv);
+                s_invokes.Remove(inv);
                 Send(inv.Owner, inv.Method);
             }
         }
