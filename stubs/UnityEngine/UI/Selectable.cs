@@ -100,9 +100,11 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
-                if (value == m_Value || m_Options.Count == 0) return;
-                m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
-                m_OnValueChanged.Invoke(m_Value);
+                if (m_Options.Count == 0) return;
+                int v = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                if (v == m_Value) return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
             }
         }
 
