@@ -35,11 +35,12 @@ static class Example
     {
         var camera = new GameObject("Main Camera").AddComponent<Camera>();
 
+        new GameObject("LoadScene").AddComponent<LoadScene>().m_camera = camera;
+
         var manager = new GameObject("ApplicationManager");
         manager.AddComponent<OnlyOneInstance>();
         manager.AddComponent<ApplyFullscreen>();
         manager.AddComponent<ApplicationManager>();
-        manager.AddComponent<LoadScene>().m_camera = camera;
         manager.AddComponent<ChangeScene>();
         manager.AddComponent<OpenURL>();
         manager.AddComponent<QLMLicenseSwitcher>().licenceType = QLMLicenseSwitcher.LicenceType.CibleVR;

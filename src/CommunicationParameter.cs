@@ -51,7 +51,7 @@ public class CommunicationParameter : AParameter
 
     /// <summary>
     /// The value as invariant text, read from or written to the variable of the FSM override, else
-    /// the global one, whatever its type (a name not declared reads 0 and takes nothing).
+    /// the global one, an int or else a float (a name not declared reads 0 and takes nothing).
     /// </summary>
     public string Value
     {
@@ -60,21 +60,15 @@ public class CommunicationParameter : AParameter
             if (GlobalVariable == "none") return ((Text)UIComponents[1]).text;
             FsmVariables variables = Variables;
             FsmInt i = variables.FindFsmInt(GlobalVariable);
-            FsmBool b = variables.FindFsmBool(GlobalVariable);
-            FsmString s = variables.FindFsmString(GlobalVariable);
-            return i != null ? i.Value.ToString(CultureInfo.InvariantCulture) : b != null ? b.Value.ToString() : s != null ? s.Value
-                : variables.GetFsmFloat(GlobalVariable).Value.ToString(CultureInfo.InvariantCulture);
+            if (i != null) return i.Value.ToString(CultureInfo.InvariantCulture);
+            return variables.GetFsmFloat(GlobalVariable).Value.ToString(CultureInfo.InvariantCulture);
         }
         set
         {
             if (GlobalVariable == "none") { ((Text)UIComponents[1]).text = value; return; }
             FsmVariables variables = Variables;
             FsmInt i = variables.FindFsmInt(GlobalVariable);
-            FsmBool b = variables.FindFsmBool(GlobalVariable);
-            FsmString s = variables.FindFsmString(GlobalVariable);
             if (i != null) i.Value = int.Parse(value, CultureInfo.InvariantCulture);
-            else if (b != null) b.Value = bool.Parse(value);
-            else if (s != null) s.Value = value;
             else variables.GetFsmFloat(GlobalVariable).Value = float.Parse(value, CultureInfo.InvariantCulture);
         }
     }

@@ -165,7 +165,9 @@ public class HeadRotationGraph : MonoBehaviour
         points_Pitch.Clear();
         points_Yaw.Clear();
         points_Roll.Clear();
-        points_X.Clear(); points_Y.Clear(); points_Z.Clear();
+        points_X.Clear();
+        points_Y.Clear();
+        points_Z.Clear();
 
         Refresh();
     }

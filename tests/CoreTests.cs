@@ -17,6 +17,11 @@ public class CoreTests : UnityTest
         Assert.Equal(120, Time.frameCount);
         Assert.Contains(Log, l => l.StartsWith("GetXmlSettingsFile for CibleVR"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+
+        // The menu's scene loader goes with the scene that it replaces, so it loads once.
+        UnityEngine.Object.FindObjectOfType<LoadScene>().LoadSingleScene("Menu");
+        Frames(12, 0.25f);
+        Assert.Single(Log, l => l.Contains("Load scene Menu"));
     }
 
     [Fact]

@@ -98,6 +98,7 @@ public class MotionPlatformTests : UnityTest
 
             p5.SetEmergencyStop(true);
             p5.StartUsingCustomModifiers(new Vector2(0f, 1f));
+            p5.plateformFactors.factor_Front = 1f;
             Frames(2);
             Assert.Equal(new[] { held, held }, platform.Next(2));
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class CameraPathAnimator : MonoBehaviour
 {
-    public enum orientationModes { alongPath, none }
+    public enum orientationModes { none }
     public enum animationModes { loop, pingPong }
 
     public orientationModes orientationMode;
@@ -34,7 +34,7 @@ public class CameraPathAnimator : MonoBehaviour
         float length = 0;
         for (int i = 1; i < transform.childCount; i++) length += Vector3.Distance(transform.GetChild(i - 1).position, transform.GetChild(i).position);
         float d = animationMode == animationModes.loop ? Mathf.Repeat(m_travelled, length) : Mathf.PingPong(m_travelled, length);
-        Vector3 previous = animationObject.position, p = transform.childCount > 0 ? transform.GetChild(0).position : transform.position;
+        Vector3 p = transform.childCount > 0 ? transform.GetChild(0).position : transform.position;
         for (int i = 1; i < transform.childCount && d > 0; i++)
         {
             Vector3 a = transform.GetChild(i - 1).position, b = transform.GetChild(i).position;
@@ -42,6 +42,5 @@ public class CameraPathAnimator : MonoBehaviour
             d -= Vector3.Distance(a, b);
         }
         animationObject.position = p;
-        if (orientationMode != orientationModes.none && p != previous) animationObject.rotation = Quaternion.LookRotation(p - previous);
     }
 }

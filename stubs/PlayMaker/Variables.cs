@@ -46,7 +46,6 @@ namespace HutongGames.PlayMaker
 
         public FsmInt FindFsmInt(string name) { return Find<FsmInt>(name); }
         public FsmBool FindFsmBool(string name) { return Find<FsmBool>(name); }
-        public FsmString FindFsmString(string name) { return Find<FsmString>(name); }
 
         // An undeclared name gives a detached variable worth 0.
         public FsmInt GetFsmInt(string name) { return Find<FsmInt>(name) ?? new FsmInt { Name = name }; }

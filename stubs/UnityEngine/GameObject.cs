@@ -141,10 +141,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Player.AllObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
-        }
     }
 }

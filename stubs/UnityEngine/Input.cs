@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input. The host sets the state of keys, virtual buttons, axes and the mouse
-// with the Set* calls; a Down or Up is reported in the first frame after the change only.
+// with the Set* calls; a Down is reported in the first frame after the change only.
 using System;
 using System.Collections.Generic;
 
@@ -8,9 +8,9 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_lastKeys = new HashSet<KeyCode>(),
-            s_keysDown = new HashSet<KeyCode>(), s_keysUp = new HashSet<KeyCode>();
+            s_keysDown = new HashSet<KeyCode>();
         static readonly HashSet<string> s_buttons = new HashSet<string>(), s_lastButtons = new HashSet<string>(),
-            s_buttonsDown = new HashSet<string>(), s_buttonsUp = new HashSet<string>();
+            s_buttonsDown = new HashSet<string>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; private set; }
@@ -23,9 +23,7 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return Has(s_keys, key); }
         public static bool GetKeyDown(KeyCode key) { return Has(s_keysDown, key); }
-        public static bool GetKeyUp(KeyCode key) { return Has(s_keysUp, key); }
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetButton(string name) { return s_buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return s_buttonsDown.Contains(name); }
         public static float GetAxis(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
         public static float GetAxisRaw(string name) { return GetAxis(name); }
@@ -67,24 +65,22 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            Diff(s_keys, s_lastKeys, s_keysDown, s_keysUp);
-            Diff(s_buttons, s_lastButtons, s_buttonsDown, s_buttonsUp);
+            Diff(s_keys, s_lastKeys, s_keysDown);
+            Diff(s_buttons, s_lastButtons, s_buttonsDown);
         }
 
-        static void Diff<T>(HashSet<T> now, HashSet<T> last, HashSet<T> down, HashSet<T> up)
+        static void Diff<T>(HashSet<T> now, HashSet<T> last, HashSet<T> down)
         {
             down.Clear();
-            up.Clear();
             foreach (T k in now) if (!last.Contains(k)) down.Add(k);
-            foreach (T k in last) if (!now.Contains(k)) up.Add(k);
             last.Clear();
             last.UnionWith(now);
         }
 
         internal static void Reset()
         {
-            foreach (var set in new[] { s_keys, s_lastKeys, s_keysDown, s_keysUp }) set.Clear();
-            foreach (var set in new[] { s_buttons, s_lastButtons, s_buttonsDown, s_buttonsUp }) set.Clear();
+            foreach (var set in new[] { s_keys, s_lastKeys, s_keysDown }) set.Clear();
+            foreach (var set in new[] { s_buttons, s_lastButtons, s_buttonsDown }) set.Clear();
             s_axes.Clear();
             mousePosition = Vector3.zero;
         }

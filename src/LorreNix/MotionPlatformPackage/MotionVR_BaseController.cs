@@ -123,18 +123,11 @@ namespace LorreNix.MotionPlatformPackage
             SendDataToPlatform(TransformToModifiers(item));
         }
 
-        /// <summary>
-        /// Keeps the request, unscaled, so that an emergency stop can hold it; a device sends it.
-        /// </summary>
         protected virtual void SendDataToPlatform(Modifier customModifiers)
         {
-            _previousModifiers = customModifiers;
         }
 
-        protected virtual void SendEmergecyDataToPlateform()
-        {
-            SendDataToPlatform(_previousModifiers);
-        }
+        protected abstract void SendEmergecyDataToPlateform();
 
         /// <summary>
         /// Maps a transform to modifiers in -1..1 per axis; height is measured from basePosition,

@@ -138,6 +138,12 @@ namespace LorreNix.MotionPlatformPackage
             P5MPManager.SendPosition(customModifiers.pitch, -customModifiers.roll, customModifiers.up);
         }
 
+        protected override void SendEmergecyDataToPlateform()
+        {
+            // The last scaled position is resent as it is, whatever the factors have become.
+            P5MPManager.SendPosition(_currentModifiers.pitch, -_currentModifiers.roll, _currentModifiers.up);
+        }
+
         protected override Vector2 PitchRollToVectorModifiers(Vector2 pitchRoll)
         {
             float x = pitchRoll.x;
