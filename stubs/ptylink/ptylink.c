@@ -3,7 +3,10 @@
    on a pty, each fd keeping its lines in a table. A read waiting on a pty also wakes when Mono
    interrupts the thread (Thread.Abort), as it would on a real port, its read timeout holds through
    the runtime's signals, and a port opened starts with nothing to read, as a real port drops what
-   came while it was closed. Other calls are passed on. */
+   came while it was closed. A close of descriptor 0 is held back: when Thread.Abort lands inside
+   SerialPort.Open before Mono's port stream stores its descriptor, the stream's finaliser closes
+   fd 0, the process's stdin, and the runtime aborts on the next file that reuses it; no port owns
+   fd 0. Other calls are passed on. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
@@ -64,6 +67,14 @@ int open(const char *path, int flags, ...)
     int fd = next(path, flags, mode);
     if (is_pty(fd)) tcflush(fd, TCIFLUSH);
     return fd;
+}
+
+int close(int fd)
+{
+    static int (*next)(int);
+    if (fd == 0) return 0;
+    if (!next) next = (int (*)(int))dlsym(RTLD_NEXT, "close");
+    return next(fd);
 }
 
 static void wake(void *efd)
