@@ -304,7 +304,21 @@ public class GpTests : UnityTest
         submodule.AddParameter("direction", p);
         Assert.Empty(given.Parameters);
         Assert.Same(p, submodule.ParameterManager.Parameters["direction"]);
+        Assert.Contains(p.Clone(), new HashSet<AParameter> { p });
+        var sub = new LevelSubmodule { Level = 3 };
+        sub.AddParameter("direction", p);
+        var subClone = sub.Clone();
+        Assert.Contains(subClone, new HashSet<ASubmodule> { sub });
+        Assert.Equal(3, ((LevelSubmodule)subClone).Level);
+        Assert.NotSame(sub.ParameterManager, subClone.ParameterManager);
+        Assert.Equal(p, subClone.ParameterManager.Parameters["direction"]);
+        var step = new LevelStep { Level = 4 };
+        Assert.Contains(step.Clone(), new HashSet<AStep> { step });
+        Assert.Equal(4, ((LevelStep)step.Clone()).Level);
     }
+
+    class LevelSubmodule : ASubmodule { public int Level; }
+    class LevelStep : AStep { public int Level; }
 
     [Theory]
     [InlineData("Mesure 1", false, true)]

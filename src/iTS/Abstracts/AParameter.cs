@@ -240,8 +240,8 @@ namespace iTS.Abstracts
 
 		public override int GetHashCode()
 		{
-			// Id, Name, Suffix and Prefix must be non-null here, or this throws.
-			return this.Id.GetHashCode() ^ this.Name.GetHashCode() ^ (this.Content != null ? this.Content.GetHashCode() : 0) ^ this.Visibility.GetHashCode() ^ this.ParamType.GetHashCode() ^ this.Suffix.GetHashCode() ^ this.Prefix.GetHashCode() ^ this.IsDirector.GetHashCode();
+			// Equals compares the Id alone, so the hash does too. Id must be non-null here, or this throws.
+			return this.Id.GetHashCode();
 		}
 		#endregion
 	}

@@ -91,13 +91,14 @@ namespace iTS.Abstracts
 		/// <returns></returns>
 		public AStep Clone()
 		{
-			// Clone keeps the Id, so it equals this step. The copy constructor alone gives a new
-			// Id.
-			AStep clonedAStep = new AStep(this);
+			// Clone keeps the Id and the runtime type, so it equals this step. The copy constructor
+			// alone gives a new Id.
+			AStep clonedAStep = this.MemberwiseClone() as AStep;
 			if (clonedAStep != null)
 			{
 				// A null Id becomes an empty string here, whereas AParameter generates a new GUID.
 				clonedAStep.Id = this.Id != null ? this.Id.Clone() as string : string.Empty;
+				clonedAStep.ParameterManager = this.ParameterManager != null ? this.ParameterManager.Clone() : new ParameterManager();
 			}
 
 			return clonedAStep;
@@ -140,8 +141,8 @@ namespace iTS.Abstracts
 
 		public override int GetHashCode()
 		{
-			// Id and ParameterManager must be non-null here, or this throws.
-			return this.Id.GetHashCode() ^ this.ParameterManager.GetHashCode();
+			// Equals compares the Id alone, so the hash does too. Id must be non-null here, or this throws.
+			return this.Id.GetHashCode();
 		}
 		#endregion
 

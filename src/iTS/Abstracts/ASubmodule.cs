@@ -103,13 +103,14 @@ namespace iTS.Abstracts
 		/// <returns></returns>
 		public ASubmodule Clone()
 		{
-			// Clone keeps the Id, so it equals this submodule. The copy constructor alone gives a
-			// new Id.
-			ASubmodule clonedASubmodule = new ASubmodule(this);
+			// Clone keeps the Id and the runtime type, so it equals this submodule. The copy
+			// constructor alone gives a new Id.
+			ASubmodule clonedASubmodule = this.MemberwiseClone() as ASubmodule;
 			if (clonedASubmodule != null)
 			{
 				// A null Id becomes an empty string.
 				clonedASubmodule.Id = this.Id != null ? this.Id.Clone() as string : string.Empty;
+				clonedASubmodule.ParameterManager = this.ParameterManager != null ? this.ParameterManager.Clone() : new ParameterManager();
 			}
 
 			return clonedASubmodule;
@@ -152,8 +153,8 @@ namespace iTS.Abstracts
 
 		public override int GetHashCode()
 		{
-			// Id, Name and ParameterManager must be non-null here, or this throws.
-			return this.Id.GetHashCode() ^ this.Name.GetHashCode() ^ this.ParameterManager.GetHashCode();
+			// Equals compares the Id alone, so the hash does too. Id must be non-null here, or this throws.
+			return this.Id.GetHashCode();
 		}
 		#endregion
 	}
