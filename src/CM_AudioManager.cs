@@ -28,6 +28,10 @@ public class CM_AudioManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (config_SimulationAutoroute == null)
+        {
+            return;
+        }
         // The base volume is scaled by the 0..1 setting. For example, a base of 0.8 with a setting
         // of 0.5 gives 0.4.
         _source.volume = _volume * config_SimulationAutoroute.volumeSonore;

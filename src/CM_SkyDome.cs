@@ -22,11 +22,12 @@ public class CM_SkyDome : MonoBehaviour
         sky = GetComponent<TOD_Sky>();
         time = GetComponent<TOD_Time>();
         sde = GetComponent<GlobalScript_SkyDomeEnvironement>();
-        // Starting at -1 makes the first Update push the configured hour to the sky.
-        skyHourPre = -1;
+        // Starting at -1 makes the first Update push the configured hour and weather to the sky.
+        skyHourPre = weatherPre = -1;
     }
 
     private int skyHourPre;
+    private int weatherPre;
     // Update is called once per frame
     void Update()
     {
@@ -49,7 +50,12 @@ public class CM_SkyDome : MonoBehaviour
             // A positive duration turns the weather cycle on even when weatherRotation is false.
             sde.DoWheatherCycle = config_SimulationAutoroute.weatherRotation || config_SimulationAutoroute.weatherRotationDurationInMinutes > 0;
             sde.weatherLengthInMinutes = config_SimulationAutoroute.weatherRotationDurationInMinutes;
-            sde.setNextWeather(config_SimulationAutoroute.weatherIndex);
+            // With the cycle on, only a changed weather is a request; asked again every frame it
+            // would bring the cycle back to it at every other expiry.
+            if (!sde.DoWheatherCycle || config_SimulationAutoroute.weatherIndex != weatherPre) {
+                sde.setNextWeather(config_SimulationAutoroute.weatherIndex);
+                weatherPre = config_SimulationAutoroute.weatherIndex;
+            }
             // The weather index the sky dome actually shows is copied back. CarToogleLight reads
             // it to decide on automatic lights.
             config_SimulationAutoroute.weatherIndex_real = sde.currentWeatherIndex;

@@ -123,8 +123,8 @@ public class GlobalScript_SkyDomeEnvironement : MonoBehaviour {
         }
         else {
             // While the cycle is off, the current weather is recorded so ChangeWeather can return
-            // to it later.
-            saved_Weather = actualWeather;
+            // to it later, and no older request is left waiting.
+            saved_Weather = needed_Weather = actualWeather;
         }
         UpdateWeather();
         
@@ -149,8 +149,8 @@ public class GlobalScript_SkyDomeEnvironement : MonoBehaviour {
         }
         else if(u == -1){
             weatherTime = weatherLengthInMinutes * 60;
-            // needed_Weather and saved_Weather are set at Start and by setNextWeather; a request
-            // takes priority, then a return to the saved weather, else a random pick.
+            // needed_Weather and saved_Weather are set at Start, by setNextWeather and below; a
+            // request takes priority, then a return to the saved weather, else a random pick.
             if (actualWeather == needed_Weather) {
                 // on ne m'a rien demande
                 if (needed_Weather == saved_Weather) {
@@ -159,6 +159,8 @@ public class GlobalScript_SkyDomeEnvironement : MonoBehaviour {
                 else {
                     nextWeather = saved_Weather;
                 }
+                // A return or a random pick leaves no request, so the next expiry picks at random.
+                saved_Weather = needed_Weather = nextWeather;
             }
             else {
                 nextWeather = needed_Weather;

@@ -41,6 +41,7 @@ public class MinimapOptimized : MonoBehaviour {
         RenderTexture.active = null;
 
         byte[] bytes = texture.EncodeToPNG();
+        Destroy(texture);
         File.WriteAllBytes(OurTempSquareImageLocation(), bytes);
         Debug.Log("New File: " + OurTempSquareImageLocation());
     }

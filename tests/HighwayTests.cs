@@ -231,7 +231,7 @@ public class HighwayTests : UnityTest
         Assert.Equal((true, false, 2f, 0, day.shader, false), (GlobalScript_SkyDomeEnvironement.isDayTime, light.enabled, QualitySettings.lodBias, config.weatherIndex_real, road.shader, front[1].activeSelf));
         Assert.InRange(rain.getCurrentIntensity(), 0.01f, raining - 0.01f);
 
-        Random.InitState(Enumerable.Range(0, 50).First(seed => { Random.InitState(seed); return Random.Range(0, 3) == 2; }));
+        Seed(2, 0);
         sky.transitionSpeed = 1;
         config.weatherRotation = true;
         config.weatherRotationDurationInMinutes = 0.05f;
@@ -242,16 +242,38 @@ public class HighwayTests : UnityTest
         Assert.False(Thrown());
     }
 
+    // Seeds Random so that the weather cycle's picks (of three weathers) come in this order.
+    static void Seed(params int[] picks) { Random.InitState(Enumerable.Range(0, 500).First(seed => { Random.InitState(seed); return picks.All(p => Random.Range(0, 3) == p); })); }
+
     [Fact]
     public void RequestedWeatherWaitsForTheTimerThenBlends()
     {
         var config = Config(c => { c.weatherIndex = 1; c.weatherRotation = true; c.weatherRotationDurationInMinutes = 0.05f; });
         var clouds = Sky(s => s.transitionSpeed = 1).GetComponent<TOD_Sky>().Clouds;
+        Seed(2);
+        var seen = new List<(float coverage, int weather)>();
+        foreach (int frames in new[] { 40, 30, 20, 70, 60 }) { Frames(frames, 0.05f); seen.Add((clouds.Coverage, config.weatherIndex_real)); }
+        Assert.Equal(0f, seen[0].coverage);
+        Assert.InRange(seen[1].coverage, 0.01f, 0.49f);
+        Assert.Equal((0.5f, 1), seen[2]);
+        // Served once, the request gives way: back to the start weather, then a random pick.
+        Assert.Equal(new[] { (0f, 0), (1f, 2) }, seen.Skip(3));
+    }
+
+    [Theory]
+    [InlineData(0, 0.05f)]
+    [InlineData(2, 0f)]
+    public void WithNoRequestTheCyclePicksAtRandom(int weather, float minutesAtStart)
+    {
+        var config = Config(c => { c.weatherIndex = weather; c.weatherRotationDurationInMinutes = minutesAtStart; });
+        var clouds = Sky(s => s.transitionSpeed = 1).GetComponent<TOD_Sky>().Clouds;
+        Frames(1);
+        config.weatherRotationDurationInMinutes = 0.05f;
+        Seed(2, 1);
         var coverage = new List<float>();
-        foreach (int frames in new[] { 40, 30, 20 }) { Frames(frames, 0.05f); coverage.Add(clouds.Coverage); }
-        Assert.Equal(0f, coverage[0]);
-        Assert.InRange(coverage[1], 0.01f, 0.49f);
-        Assert.Equal((0.5f, 1), (coverage[2], config.weatherIndex_real));
+        foreach (int frames in new[] { 100, 60 }) { Frames(frames, 0.05f); coverage.Add(clouds.Coverage); }
+        Assert.Equal(new[] { 1f, 0.5f }, coverage);
+        Assert.False(Thrown());
     }
 
     static CarToogleLight CarLights() { return Make<CarToogleLight>("Car", c => { c.FeuxCroisement = new GameObject("Dipped"); c.FeuxRoute = new GameObject("Main"); }); }
