@@ -83,23 +83,21 @@ public class Prosimu_P5MP_LogicalValues
             Debug.Log("a null");
         if (b == null)
             Debug.Log("b null");
-        // Goes through the float constructor, so each difference is read as a 0..1 fraction and
-        // times 65535 then clamped. Any nonzero distance becomes 65535.
-        return new Prosimu_P5MP_LogicalValues(
-            new float[] {
+        return new Prosimu_P5MP_LogicalValues {
+            logicalValue = new int[] {
             Mathf.Abs(a.logicalValue[0]-b.logicalValue[0]),
             Mathf.Abs(a.logicalValue[1]-b.logicalValue[1]),
             Mathf.Abs(a.logicalValue[2]-b.logicalValue[2]),
-            Mathf.Abs(a.logicalValue[3]-b.logicalValue[3])});
+            Mathf.Abs(a.logicalValue[3]-b.logicalValue[3])} };
     }
     public static Prosimu_P5MP_LogicalValues Distance(Prosimu_P5MP_LogicalValues a)
     {
-        return new Prosimu_P5MP_LogicalValues(
-            new float[] {
+        return new Prosimu_P5MP_LogicalValues {
+            logicalValue = new int[] {
             Mathf.Abs(a.logicalValue[0]),
             Mathf.Abs(a.logicalValue[1]),
             Mathf.Abs(a.logicalValue[2]),
-            Mathf.Abs(a.logicalValue[3])});
+            Mathf.Abs(a.logicalValue[3])} };
     }
 
     public static bool operator <(Prosimu_P5MP_LogicalValues a, Prosimu_P5MP_LogicalValues b)

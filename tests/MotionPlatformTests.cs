@@ -113,7 +113,7 @@ public class MotionPlatformTests : UnityTest
             Assert.Equal("AA 01 04 7F FF 00 00 00 00 00 55 00", platform.Next());
             Object.Destroy(p5.gameObject);
             Frames(1);
-            Assert.Equal("AA 02 81 47 81 47 81 47 81 47 55 00", platform.Next());
+            Assert.Equal("AA 02 06 66 06 66 06 66 06 66 55 00", platform.Next());
         }
     }
 
@@ -188,6 +188,59 @@ public class MotionPlatformTests : UnityTest
         Assert.True(second == null);
         Assert.Same(manager, MotionPlatform_Manager.instance);
         Assert.Same(target.transform, manager.trackedObject);
+    }
+
+    [Fact]
+    public void ManagerWithoutAP5mpSlotHasNoDefaultController()
+    {
+        var seat = SeatAlone();
+        Manager(seat);
+        Assert.Null(MotionPlatform_Manager.GetActiveController());
+        MotionPlatform_Manager.SetCurrentController(MotionPlatform_Manager.PlatformType.Prosimu_P5MP);
+        Frames(1);
+        Assert.Null(MotionPlatform_Manager.GetActiveController());
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+        MotionPlatform_Manager.SetCurrentController(MotionPlatform_Manager.PlatformType.MotionSystem_PS_2RM_150);
+        Assert.Same(seat, MotionPlatform_Manager.GetActiveController());
+    }
+
+    // A restore cut short in its ramp by a stop, a park or a centring leaves the factors as saved.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void CuttingARestoreShortKeepsTheFactors(int cut)
+    {
+        var seat = Seat();
+        seat.plateformFactors.factor_Front = 0.5f;
+        seat.CenterIt();
+        Frames(55);
+        seat.RestoreIt();
+        Frames(10);
+        Assert.InRange(seat.plateformFactors.factor_Front, 0.05f, 0.45f);
+        if (cut == 0) seat.SetEmergencyStop(true); else if (cut == 1) seat.ParkIt(); else seat.CenterIt();
+        Frames(2);
+        Assert.Equal(0.5f, seat.plateformFactors.factor_Front);
+    }
+
+    [Fact]
+    public void AxisFeedBackWithoutALineMovesItsCursor()
+    {
+        Seat().StartUsingCustomModifiers(new Vector2(0.8f, 0f));
+        var cursor2D = Add<RectTransform>();
+        Make<MotionPlatform_AxisFeedBack>("Axes", a => a.cursor2D = cursor2D);
+        Frames(2);
+        Assert.Equal(0.9f, cursor2D.anchorMin.y, 4);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void LogicalDistanceIsEachActuatorsDifference()
+    {
+        var a = new Prosimu_P5MP_LogicalValues { logicalValue = new[] { 1000, 500, 65535, 7 } };
+        var b = new Prosimu_P5MP_LogicalValues { logicalValue = new[] { 400, 900, 0, 7 } };
+        Assert.Equal(new[] { 600, 400, 65535, 0 }, Prosimu_P5MP_LogicalValues.Distance(a, b).logicalValue);
+        Assert.Equal(new[] { 600, 400, 65535, 0 }, Prosimu_P5MP_LogicalValues.Distance(b - a).logicalValue);
     }
 
     [Fact]

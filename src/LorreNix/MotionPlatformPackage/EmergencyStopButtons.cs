@@ -20,11 +20,13 @@ namespace LorreNix.MotionPlatformPackage
         {
             foreach (GameObject button in Button_EmergencyStop)
             {
-                button.SetActive(false);
+                if (button != null)
+                    button.SetActive(false);
             }
             foreach (GameObject button in Button_Resume)
             {
-                button.SetActive(false);
+                if (button != null)
+                    button.SetActive(false);
             }
             if (Panel_EmergencyStop)
             {

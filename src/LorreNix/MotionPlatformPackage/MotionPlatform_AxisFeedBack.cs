@@ -31,7 +31,7 @@ namespace LorreNix.MotionPlatformPackage
                 // Maps up -1..1 onto the slider's 0..1.
                 cursor1D.normalizedValue = mod.up / 2f + .5f;
             }
-            if (!MotionPlatform_Manager.GetActiveController().IsMovedByCoroutine())
+            if (lineRenderer && !MotionPlatform_Manager.GetActiveController().IsMovedByCoroutine())
             {
                 // 51 points with i%50 so the last point repeats the first and the outline closes.
                 Vector2[] points = new Vector2[51];

@@ -61,7 +61,7 @@ namespace LorreNix.MotionPlatformPackage
                         // Emergency stop cancels park, centre and restore coroutines and clears
                         // their flags, so releasing the stop falls back to live input instead of
                         // resuming a scripted move.
-                        StopAllCoroutines();
+                        StopMoves();
                         _isMovedByCoroutine = false;
                         
                         _isParked = false;
@@ -146,7 +146,7 @@ namespace LorreNix.MotionPlatformPackage
             // restart the one-second move.
             if (!_isParked)
             {
-                StopAllCoroutines();
+                StopMoves();
                 _isParked = true;
                 _isCentered = false;
                 _isControlledByScript = true;

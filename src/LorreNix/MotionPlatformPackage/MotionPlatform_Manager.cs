@@ -72,7 +72,7 @@ namespace LorreNix.MotionPlatformPackage
         {
             if (controller_MotionVR == null || controller_MotionVR.Length == 0)
                 return null;
-            if (_currentController == null)
+            if (_currentController == null && controller_MotionVR.Length > 2)
                 _currentController = controller_MotionVR[2];// (MotionPlatform_Manager.PlatformType.Prosimu_P5MP);
 
             return _currentController;
@@ -112,7 +112,7 @@ namespace LorreNix.MotionPlatformPackage
 
         /// <summary>
         /// An out-of-range type leaves no controller selected; the next getter call then falls back
-        /// to the default slot.
+        /// to the default slot, the P5MP's, or gives null if the array has no such slot.
         /// </summary>
         public static void SetCurrentController(PlatformType platformType)
         {

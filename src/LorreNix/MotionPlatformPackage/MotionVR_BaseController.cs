@@ -30,6 +30,7 @@ namespace LorreNix.MotionPlatformPackage
         protected Modifier _currentModifiers = new Modifier();
         protected Modifier _previousModifiers = new Modifier();
         private Coroutine C_ReturnToCurrentPosition;
+        private float fact_Left, fact_Right, fact_Top, fact_Bottom, fact_Front, fact_Back;
 
         protected virtual void Start()
         {
@@ -80,7 +81,7 @@ namespace LorreNix.MotionPlatformPackage
         {
             if (!_isCentered)
             {
-                StopAllCoroutines();
+                StopMoves();
                 _isParked = false;
                 _isCentered = true;
                 _isControlledByScript = true;
@@ -105,6 +106,25 @@ namespace LorreNix.MotionPlatformPackage
                     C_ReturnToCurrentPosition = StartCoroutine(_ReturnToCurrentPosition());
                 }
             }
+        }
+
+        /// <summary>
+        /// Stops every move; a restore stopped during its ramp puts the direction factors back to
+        /// their saved values rather than leaving them reduced.
+        /// </summary>
+        protected void StopMoves()
+        {
+            StopAllCoroutines();
+            if (C_ReturnToCurrentPosition != null && !_isControlledByScript)
+            {
+                plateformFactors.factor_Left = fact_Left;
+                plateformFactors.factor_Right = fact_Right;
+                plateformFactors.factor_Top = fact_Top;
+                plateformFactors.factor_Bottom = fact_Bottom;
+                plateformFactors.factor_Front = fact_Front;
+                plateformFactors.factor_Back = fact_Back;
+            }
+            C_ReturnToCurrentPosition = null;
         }
 
         public bool IsMovedByCoroutine()
@@ -299,12 +319,12 @@ namespace LorreNix.MotionPlatformPackage
             _isMovedByCoroutine = true;
 
             //Smoothly restore input factors
-            float fact_Left = plateformFactors.factor_Left;
-            float fact_Right = plateformFactors.factor_Right;
-            float fact_Top = plateformFactors.factor_Top;
-            float fact_Bottom = plateformFactors.factor_Bottom;
-            float fact_Front = plateformFactors.factor_Front;
-            float fact_Back = plateformFactors.factor_Back;
+            fact_Left = plateformFactors.factor_Left;
+            fact_Right = plateformFactors.factor_Right;
+            fact_Top = plateformFactors.factor_Top;
+            fact_Bottom = plateformFactors.factor_Bottom;
+            fact_Front = plateformFactors.factor_Front;
+            fact_Back = plateformFactors.factor_Back;
             // Live input resumes here, while the factors are still near zero, so the ramp scales
             // it.
             _isControlledByScript = false;

@@ -87,7 +87,7 @@ namespace LorreNix.MotionPlatformPackage
                     // state before the emergency frame is sent, so no coroutine can send over it.
                     if (_emergencyStop)
                     {
-                        StopAllCoroutines();
+                        StopMoves();
                         _isMovedByCoroutine = false;
                         _isParked = false;
                         _isCentered = false;

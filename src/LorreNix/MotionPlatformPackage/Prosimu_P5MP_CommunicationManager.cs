@@ -108,9 +108,10 @@ namespace LorreNix.MotionPlatformPackage
                 if (_serialPort != null)
                     if (_serialPort.IsOpen)
                     {
-                        // Parks all four actuators near the bottom before closing, so the seat
-                        // does not stay raised once the link is gone.
-                        SendValuesToPlatform(new float[] { 0.01f, 0.01f, 0.01f, 0.01f });
+                        // Parks all four actuators near the bottom (-1..1, held within the
+                        // security range) before closing, so the seat does not stay raised once
+                        // the link is gone.
+                        SendValuesToPlatform(new float[] { -0.98f, -0.98f, -0.98f, -0.98f });
                         _serialPort.Close();
                     }
             }
