@@ -107,6 +107,8 @@ public class AddDynamicMeasures : MonoBehaviour
         // Old measures are removed before adding, so calling this again does not leave stale
         // entries when the measure count shrinks.
         ClearMeasuresIntoHandler(handler);
+        // The hidden Texts of the measures just cleared go with them.
+        foreach (Transform child in transform) if (child.name == "tmp_measure") Destroy(child.gameObject);
 
         for (int i = 0; i < handler.CommunicationModules.Count; i++)
         {
@@ -120,7 +122,6 @@ public class AddDynamicMeasures : MonoBehaviour
             for (int j = 0; j < nMeasure; j++)
             {
                 // Each measure gets a hidden Text under this object to hold its formatted value.
-                // These objects are never destroyed here, so each call adds more of them.
                 GameObject tmp = new GameObject("tmp_measure");
                 tmp.transform.SetParent(transform);
 
@@ -171,6 +172,7 @@ public class AddDynamicMeasures : MonoBehaviour
         // Removing by French prefix also removes any earlier head measures before they are
         // rebuilt.
         ClearHeadAnglesIntoHandler(handler);
+        foreach (Transform child in transform) if (child.name == "tmp_headmeasure") Destroy(child.gameObject);
 
         for (int i = 0; i < handler.CommunicationModules.Count; i++)
         {
@@ -208,9 +210,12 @@ public class AddDynamicMeasures : MonoBehaviour
                 headAverage += FsmVariables.GlobalVariables.GetFsmFloat("Head " + (j + 1)).Value;
             }
 
-            // With nMeasure = 0 this is 0/0 and gives NaN, which is then written to the global.
-            // For example, heads 10, 20 and 30 give an average of 20.
-            headAverage /= nMeasure;
+            // With no measure the average stays 0. For example, heads 10, 20 and 30 give an
+            // average of 20.
+            if (nMeasure > 0)
+            {
+                headAverage /= nMeasure;
+            }
 
             // The average is written back to PlayMaker so the average parameter below, bound to
             // "HeadAngleAverage", reads the fresh value.

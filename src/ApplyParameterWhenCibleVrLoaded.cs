@@ -53,16 +53,17 @@ public class ApplyParameterWhenCibleVrLoaded : MonoBehaviour
 
     void Update()
     {
-        // When the menu is shown, removes a second "CibleVrManager" object so only this one keeps
+        // When the menu is shown, removes a second "CibleVrManager" object so only one keeps
         // state. VerifOtherGameManager stops the check until MenuPrincipal clears it again.
         if (SceneManager.GetActiveScene().name == SceneMenu && VerifOtherGameManager == false)
         {
             // GameObject.Find returns the first match, which may be this object itself. In that
-            // case nothing is destroyed and the check runs again next frame.
+            // case nothing is destroyed and the check runs again next frame. Of the two, the copy
+            // that the menu scene loaded goes; the one kept across scenes holds the session.
             GameObject otherGameManager = GameObject.Find("CibleVrManager").gameObject;
             if (otherGameManager != gameObject)
             {
-                DestroyImmediate(otherGameManager.gameObject);
+                DestroyImmediate(gameObject.scene == SceneManager.GetActiveScene() ? gameObject : otherGameManager.gameObject);
                 VerifOtherGameManager = true;
             }
 

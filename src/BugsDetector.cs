@@ -28,6 +28,7 @@ public class BugsDetector : MonoBehaviour
     {
         m_targeted = false;
         m_target = null;
+        float plusPetitAngle = float.MaxValue;
         for (int i = 0; i < m_bugs.Count; i++)
         {
             Vector3 vecti = m_bugs[i].transform.position;
@@ -40,9 +41,10 @@ public class BugsDetector : MonoBehaviour
             // measured from this object.
             var angles = Mathf.Abs(Vector3.Angle(angle, vec));
             // The threshold is atan(radius·factor − 0.1·size, 1.524) in degrees; 57.29578 converts
-            // radians to degrees. If several bugs fall inside it, the last one in the list wins.
-            if (angles < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * 57.29578f)
+            // radians to degrees. If several bugs fall inside it, the one closest to the aim wins.
+            if (angles < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * 57.29578f && angles < plusPetitAngle)
             {
+                plusPetitAngle = angles;
                 m_targeted = true;
                 m_target = m_bugs[i];
             }

@@ -508,7 +508,8 @@ public class CalculHeadAmplitude : MonoBehaviour
         
         this.FirstCentre = true;
 
-        // Measuring resumes only after the delayed baseline capture.
+        // Measuring resumes only after the delayed baseline capture; an earlier wait is dropped.
+        StopCoroutine("Wait");
         StartCoroutine("Wait");
     }
 

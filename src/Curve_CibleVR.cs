@@ -436,6 +436,7 @@ public class Curve_CibleVR : MonoBehaviour
                     {
                         tabValue = 1;
                         transform.localPosition = PathPoints[0] - Center.position;
+                        distance = 0;
                     }
                     else
                     {
@@ -557,7 +558,8 @@ public class Curve_CibleVR : MonoBehaviour
             Line_Renderer.positionCount = PathPoints.Count;
             Line_Renderer.SetPositions(Points);
 
-            // Resets the angle and direction for the movement phase.
+            // Resets the angle and direction for the movement phase. The points run in the sweep's
+            // order, so the target always sets off forward from the first one.
             if ((this.Direction == Direction_Enum.DG) || (this.Direction == Direction_Enum.HB))
             {
                 this.Circle_Direction = false;
@@ -565,7 +567,7 @@ public class Curve_CibleVR : MonoBehaviour
             }
             else if ((this.Direction == Direction_Enum.GD) || (this.Direction == Direction_Enum.BH))
             {
-                this.Circle_Direction = true;
+                this.Circle_Direction = false;
                 this.Circle_Angle = Circle_Angle_Max;
             }
             // The target starts on the first point at index 1, then becomes a child of

@@ -46,8 +46,9 @@ public class DropdownEnvironmentGetter : MonoBehaviour
                             }
 
                             // Assigned after the options are rebuilt so the index refers to the
-                            // new list.
+                            // new list; an unchanged index refreshes no caption by itself.
                             toSet.value = dropdown.IndexSelected;
+                            toSet.RefreshShownValue();
                         }
                         else if(toSetBis != null)
                         {
@@ -58,6 +59,7 @@ public class DropdownEnvironmentGetter : MonoBehaviour
                             }
 
                             toSetBis.value = dropdown.IndexSelected;
+                            toSetBis.RefreshShownValue();
                         }
 
                         break;

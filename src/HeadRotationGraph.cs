@@ -55,7 +55,8 @@ public class HeadRotationGraph : MonoBehaviour
             total_angles += list[i];
         }
 
-        averageSpeed = total_angles / (list.Count * Time.fixedDeltaTime);
+        // No sample gives a speed of 0.
+        averageSpeed = list.Count > 0 ? total_angles / (list.Count * Time.fixedDeltaTime) : 0;
         text_AverageSpeed.text = "Average speed : " + averageSpeed.ToString("F2") + " °/s";
     }
 

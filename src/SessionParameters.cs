@@ -576,8 +576,8 @@ public class SessionParameters : MonoBehaviour
 
     public void ResizeReticule()
     {
-        // Looks up the reticule only once and caches it; the choice of rig depends on ViseurType
-        // at the time of the first call.
+        // Looks up the reticule only once per sight type and caches it; the choice of rig depends
+        // on ViseurType at the time of the first call after the type was chosen.
         if (Reticule == null)
         {
             if (ViseurType == 1)
@@ -669,6 +669,8 @@ public class SessionParameters : MonoBehaviour
         {
             ViseurType = 2;
         }
+        // The cached reticule belongs to the previous type.
+        Reticule = null;
     }
 
     public void RepositionnementFunctionPlus()

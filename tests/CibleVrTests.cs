@@ -306,6 +306,36 @@ public class CibleVrTests : UnityTest
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
+    [Fact]
+    public void BackAtTheMenuTheMenusOwnManagerGoesAndThePersistentOneStays()
+    {
+        var apply = Session(s => { }).GetComponent<ApplyParameterWhenCibleVrLoaded>();
+        GameObject copy = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "Menu") copy = Make<SessionParameters>("CibleVrManager", s => { s.enabled = false; s.gameObject.AddComponent<ApplyParameterWhenCibleVrLoaded>().SceneMenu = "Menu"; }).gameObject;
+        };
+        Frames(1);
+        apply.PourcentageReussite = 87;
+        apply.MenuPrincipal();
+        Frames(3);
+        Assert.Equal((true, false, 87f), ((bool)apply, (bool)copy, apply.PourcentageReussite));
+    }
+
+    [Fact]
+    public void AResizeAfterTheSightTypeChangesScalesTheNewTypesReticle()
+    {
+        var session = Session(s => (s.ViseurType, s.SizeOfReticule, s.DropDownPositionViseur) = (1, "2", Choice(0)));
+        var head = new GameObject("ReticuleRig").transform;
+        var hand = new GameObject("Hand").transform;
+        Make<InterchangeIndexController>("[CameraRig]", i => (i.enabled, i.ReticuleRig) = (false, hand.gameObject));
+        session.ResizeReticule();
+        session.DropDownPositionViseur.GetComponent<Dropdown>().value = 1;
+        session.PositionViseurFunction();
+        session.ResizeReticule();
+        Assert.Equal((new Vector3(0.2f, 0.2f, 0.2f), new Vector3(2.4f, 2.4f, 1)), (head.localScale, hand.localScale));
+    }
+
     static GameObject Choice(int value)
     {
         var dropdown = new GameObject("Dropdown").AddComponent<Dropdown>();

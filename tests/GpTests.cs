@@ -133,6 +133,22 @@ public class GpTests : UnityTest
         Assert.Equal(("Forêt,Plage,Ville", 2), (string.Join(",", dropdown.options.Select(o => o.text)), dropdown.value));
     }
 
+    [Fact]
+    public void TheEnvironmentCaptionShowsTheImportedChoiceWhenItsIndexIsUnchanged()
+    {
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Input.json"), Beside("Input.json"));
+        var caption = new GameObject("Caption").AddComponent<Text>();
+        caption.text = "C";
+        Make<DropdownEnvironmentGetter>("Environment", d =>
+        {
+            var dropdown = d.gameObject.AddComponent<Dropdown>();
+            dropdown.AddOptions(new List<string> { "A", "B", "C" });
+            (dropdown.value, dropdown.captionText) = (2, caption);
+        });
+        Frames(1);
+        Assert.Equal("Ville", caption.text);
+    }
+
     [Theory]
     [InlineData(null)]
     [InlineData("{ \"Settings\": ")]

@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's dropdown: its options and a value clamped to them.
+// Stand-in for TextMesh Pro's dropdown: its options, a value clamped to them and its caption.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,5 +23,19 @@ namespace TMPro
             get { return m_Value; }
             set { if (options.Count > 0) m_Value = Mathf.Clamp(value, 0, options.Count - 1); }
         }
+
+        public TMP_Text captionText { get; set; }
+
+        // Shows the selected option's text in the caption.
+        public void RefreshShownValue()
+        {
+            if (captionText != null && options.Count > 0) captionText.text = options[m_Value].text;
+        }
+    }
+
+    // TextMesh Pro's text: the string it shows.
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        public string text { get; set; }
     }
 }

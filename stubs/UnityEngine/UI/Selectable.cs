@@ -90,6 +90,7 @@ namespace UnityEngine.UI
 
         public List<OptionData> options { get { return m_Options; } }
         public DropdownEvent onValueChanged { get { return m_OnValueChanged; } }
+        public Text captionText { get; set; }
 
         // A value outside the options is clamped to them; with no options it is kept.
         public int value
@@ -108,6 +109,12 @@ namespace UnityEngine.UI
         public void AddOptions(List<string> options)
         {
             foreach (string o in options) m_Options.Add(new OptionData(o));
+        }
+
+        // Shows the selected option's text in the caption.
+        public void RefreshShownValue()
+        {
+            if (captionText != null && m_Options.Count > 0) captionText.text = m_Options[m_Value].text;
         }
 
         public void ClearOptions()

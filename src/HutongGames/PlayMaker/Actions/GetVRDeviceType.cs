@@ -56,10 +56,10 @@ namespace HutongGames.PlayMaker.Actions
 			case "None":
 				Fsm.Event (IsNone);
 				break;
-			case "Stereo": 
+			case "stereo": 
 				Fsm.Event (IsStereo);
 				break;
-			case "Split": 
+			case "split": 
 				Fsm.Event (IsSplit);
 				break;
 			case "Oculus": 
