@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using LorreNix.KFORCEPackage;
 using UnityEngine;
@@ -82,6 +84,11 @@ public class KforceTests : UnityTest
 
     static float[] Corners(Tick t) { return new[] { t.rearLeft, t.rearRight, t.frontRight, t.frontLeft }; }
 
+    [DllImport("libc")] static extern int readlink(string path, byte[] buffer, int size);
+    static string Target(string link) { var b = new byte[256]; int n = readlink(link, b, b.Length); return n < 0 ? null : Encoding.ASCII.GetString(b, 0, n); }
+    // How many descriptors of the test host are open on a pseudo-terminal (/dev/pts/N), even once it is gone.
+    static int Opened(string pts) => Directory.GetFiles("/proc/self/fd").Count(fd => Target(fd) == pts || Target(fd) == pts + " (deleted)");
+
     [Fact]
     public void SearchFindsBothPlatesAmongOtherPorts()
     {
@@ -92,6 +99,7 @@ public class KforceTests : UnityTest
         k.localization.OnPortsFound.AddListener(() => found++);
         Frames(1);
         Assert.Equal(K.State.Searching, k.state);
+        k.StartSearchingForPlatforms(); // asked again while the search runs
         Assert.True(Until(() => k.state == K.State.PlatformsFound));
         Frames(5);
         Assert.Equal((left.Name, right.Name, 1), (k.localization.foundPortNameLeft, k.localization.foundPortNameRight, found));
@@ -209,6 +217,7 @@ public class KforceTests : UnityTest
         Plate("KFORCEPlateR");
         K k = Reading();
         Tared(k);
+        Near(new Vector2(0.5f, 0.5f), k.GetTriangularAverageUnitCenterOfMassRaw());
         var panel = Make<KFORCE_CenterOfMassPanel>("Panel", p => (p.cursorLeft, p.cursorRight, p.cursor) = (Cursor(), Cursor(), Cursor()));
         var line = new GameObject("X").AddComponent<UILineRenderer>();
         var graph = Make<HeadRotationGraph>("Graph", g => (g.LineRenderer_X, g.borneX) = (line, new Vector2(-1, 1)));
@@ -312,6 +321,54 @@ public class KforceTests : UnityTest
         left.Write(0, 0, 0x0F, 0x42, 0x40, 0x0F, 0x42, 0x40, 0x0F, 0x42, 0x40, 0x1E, 0x84, 0x80, 0xFF, 0xFF, 0xFE);
         Assert.True(Until(() => k.GetLeftWeight_FrontLeftRaw() == 200, frames: false));
         Assert.Equal(new[] { 100f, 100, 100, 200 }, Corners(k.GetLeftWeightsRaw()));
+    }
+
+    [Fact]
+    public void AForcedSearchStopsTheProbesOfTheLastOne()
+    {
+        Plate("KFORCEPlateL");
+        PtyPeer silent = Peer();
+        K k = Manager();
+        var heard = new List<byte>();
+        Assert.True(Until(() => { heard.AddRange(silent.Read(1, 0)); return heard.Count > 0; }));
+        Frames(5);
+        Thread.Sleep(1000);
+        k.StartSearchingForPlatforms(true);
+        heard.Clear();
+        var clock = Stopwatch.StartNew();
+        Until(() => { heard.AddRange(silent.Read(1, 0)); return clock.ElapsedMilliseconds > 1600; });
+        // The new probe's ask only: the last one's wait would have timed out (0x10) and asked again.
+        Assert.Equal(new byte[] { 0x08 }, heard);
+    }
+
+    [Fact]
+    public void AReaderWhosePlateIsUnpluggedClosesItsPort()
+    {
+        PtyPeer left = Peer(), right = Peer();
+        string pts = Target(Target(left.Name));
+        K k = Manager(search: false);
+        k.autoTareOnStart = false;
+        (k.localization.foundPortNameLeft, k.localization.foundPortNameRight) = (left.Name, right.Name);
+        k.StartListeningFromPlatforms();
+        Player.Frame(1f);
+        Frames(3);
+        Assert.Equal(new byte[] { 0x46, 0x56, 0x11 }, left.Read(3));
+        left.Write(0xFF, 0xFF, 0xFE, 0, 0, 0xFF, 0xFF, 0xFE);
+        Assert.True(Until(k.listenerLeft.platformData.IsInitialized, frames: false));
+        Assert.Equal(1, Opened(pts));
+        _devices.Remove(left);
+        left.Dispose();
+        // The reader ends by itself (no stop yet) and lets its port go.
+        Assert.True(Until(() => Opened(pts) == 0 && k.listenerLeft.GetDebugInformations() == "Not Started", frames: false));
+    }
+
+    [Fact]
+    public void ASecondManagerLeavesTheFirstInPlace()
+    {
+        K k = Manager(search: false), twin = Manager(search: false);
+        Frames(1);
+        Assert.False(twin);
+        Assert.Equal((k, k.localization, k.settings, k.inputs, k.fileManager), (K.instance, K.Localization, K.Settings, K.Inputs, K.FileManager));
     }
 
     [Theory]

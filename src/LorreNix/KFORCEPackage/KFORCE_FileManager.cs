@@ -70,10 +70,11 @@ namespace LorreNix.KFORCEPackage
                 try
                 {
                     StreamReader reader = new StreamReader(path);
+                    string text = reader.ReadToEnd();
+                    reader.Close();
                     // If the file parses to null, ContainsKey throws and the catch returns null,
                     // the same as a missing file.
-                    BaseLineList baseLineList = JsonUtility.FromJson<BaseLineList>(reader.ReadToEnd());
-                    reader.Close();
+                    BaseLineList baseLineList = JsonUtility.FromJson<BaseLineList>(text);
 
                     if (baseLineList.ContainsKey(portName))
                     {
@@ -100,8 +101,10 @@ namespace LorreNix.KFORCEPackage
                 try
                 {
                     StreamReader reader = new StreamReader(path);
-                    BaseLineList baseLineList = JsonUtility.FromJson<BaseLineList>(reader.ReadToEnd());
+                    string text = reader.ReadToEnd();
                     reader.Close();
+                    // An empty file parses to null and is written afresh.
+                    BaseLineList baseLineList = JsonUtility.FromJson<BaseLineList>(text) ?? new BaseLineList();
 
                     if (baseLineList.ContainsKey(portName))
                     {

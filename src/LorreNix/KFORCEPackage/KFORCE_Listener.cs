@@ -665,6 +665,11 @@ namespace LorreNix.KFORCEPackage
                     while (serialPort.IsOpen && !_stopThread)
                     {                                                                 
                         int num = serialPort.ReadByte();
+                        // -1 is the end of the stream, which a port gives once its device is gone.
+                        if (num < 0)
+                        {
+                            throw new System.IO.IOException("End of stream");
+                        }
                         string st = decToHex(num);
 
                         listeReception.Add(st);
@@ -698,9 +703,8 @@ namespace LorreNix.KFORCEPackage
             }
             catch (ThreadAbortException e)
             {
-                // serialPort is null here if the constructor threw, and then this check itself
-                // throws.
-                if (serialPort.IsOpen)
+                // serialPort is null here if the constructor threw.
+                if (serialPort != null && serialPort.IsOpen)
                 {
                     // 0x10 is sent before every close on the shown exit paths.
                     SendMessageToPort(serialPort, 0x10);
@@ -715,9 +719,16 @@ namespace LorreNix.KFORCEPackage
             }
             catch (Exception e)
             {
-                if (serialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
-                    SendMessageToPort(serialPort, 0x10);
+                    // A device that is gone cannot take 0x10, and its port is closed all the same.
+                    try
+                    {
+                        SendMessageToPort(serialPort, 0x10);
+                    }
+                    catch (Exception)
+                    {
+                    }
                     serialPort.Close();
                 }
 
@@ -728,7 +739,7 @@ namespace LorreNix.KFORCEPackage
                 SetDebugOutput(OutputDebug.Exception);
             }
 
-            if (serialPort.IsOpen)
+            if (serialPort != null && serialPort.IsOpen)
             {
                 SendMessageToPort(serialPort, 0x10);
                 serialPort.Close();

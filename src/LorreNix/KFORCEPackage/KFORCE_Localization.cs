@@ -66,7 +66,7 @@ namespace LorreNix.KFORCEPackage
                     fr = "Exception sur le port"; en = "Port exception";
                     break;
                 case OutputDebug.PortExist:
-                    fr = "Erreur d'ouverture"; en = "Opening Error";
+                    fr = "Le port existe"; en = "Port exists";
                     break;
                 case OutputDebug.PortDoesntExist:
                     fr = "Le port n'existe pas"; en = "Port doesnt exist";
@@ -105,12 +105,14 @@ namespace LorreNix.KFORCEPackage
         /// </summary>
         internal void StartSearchingPlatforms(bool force = false)
         {
-            // The timer and the started flag are reset even when a search coroutine is already
-            // running. In that case a new coroutine is not started.
+            // The timer is reset even when a search coroutine is already running. In that case a new
+            // coroutine is not started, and the started flag that the running one has set is kept.
             _currentSearchingTime = 0;
-            _isSearchingStarted = false;
             if(c_StartSearchingPlatforms == null)
+            {
+                _isSearchingStarted = false;
                 c_StartSearchingPlatforms = StartCoroutine(_StartSearchingPlatforms(force));
+            }
         }
         private IEnumerator _StartSearchingPlatforms(bool forceSearching = false)
         {
@@ -197,6 +199,7 @@ namespace LorreNix.KFORCEPackage
         /// <param name="portIndex"></param>
         private void Thread_SearchForPlatformOnPort(int portIndex)
         {
+        probe:
             bool validPortFound = false;
 
             string portName = _allExistingPortsOnComputer[portIndex];
@@ -310,6 +313,9 @@ namespace LorreNix.KFORCEPackage
             }
             catch (System.Threading.ThreadAbortException err)
             {
+                // The abort is raised again after this block, so the port is closed here.
+                if (serialPort != null && serialPort.IsOpen)
+                    serialPort.Close();
                 if (KFORCE_Manager.instance.verbose_debugLocalizationError)
                     Debug.LogWarning("  - THREAD" + idErrorCode + " EXCEPTION (Abort): " + err.Message);
                 SetDebugOutput(portName, OutputDebug.Abort);
@@ -329,7 +335,7 @@ namespace LorreNix.KFORCEPackage
             if (KFORCE_Manager.instance.verbose_debugLocalization)
                 Debug.Log("  - THREAD" + idErrorCode + ": Thread end ");
 
-            if (serialPort.IsOpen)
+            if (serialPort != null && serialPort.IsOpen)
             {
                 // 0x10 is sent before closing a port that is still open. The read loop closes the
                 // port itself when it gets a verdict, so this only runs when a port was left open.
@@ -337,16 +343,21 @@ namespace LorreNix.KFORCEPackage
                 serialPort.Close();
             }
 
-            // A port that gave no plate name, whatever the reason, is probed again after a pause.
-            // This keeps going until the stop flag is raised.
-            if (!validPortFound)
+            // A port that gave no plate name, whatever the reason, is probed again after a pause,
+            // from the top on this same thread: a jump, not a nested call, so the stack does not
+            // grow. This keeps going until the stop flag is raised.
+            if (!validPortFound && Thread_Retry())
             {
-                Thread_Retry(portIndex);
+                goto probe;
             }
 
 
-            // Clearing this slot is how IsSearching learns that this port's probe has finished.
-            _searchingThreads[portIndex] = null;
+            // Clearing this thread's slot is how IsSearching learns that this port's probe has
+            // finished. The slot is looked up, as a later search appends threads and a stop
+            // removes them.
+            int slot = _searchingThreads.IndexOf(Thread.CurrentThread);
+            if (slot >= 0)
+                _searchingThreads[slot] = null;
         }
        
         private void Update()
@@ -396,11 +407,14 @@ namespace LorreNix.KFORCEPackage
             // The manager is told that the ports are no longer found before the names are cleared,
             // so the two stay in step.
             KFORCE_Manager.instance.SetAllPortsFound(false);
+            // Probes of the earlier search are stopped, as they index the port list cleared below.
+            StopAllThreads();
             _stopAllThreads = false;
 
             foundPortNameLeft = string.Empty;
             foundPortNameRight = string.Empty;
-            _outputDebugList.Clear();
+            lock (_outputDebugList)
+                _outputDebugList.Clear();
             _allExistingPortsOnComputer.Clear();
         }
 
@@ -480,10 +494,13 @@ namespace LorreNix.KFORCEPackage
         private void SetDebugOutput(string key, OutputDebug value)
         {
             // This is an insert-or-overwrite on the port name. Worker threads call it at the same
-            // time as the main thread reads the dictionary.
-            if (!_outputDebugList.ContainsKey(key))
-                _outputDebugList.Add(key, value);
-            else _outputDebugList[key] = value;
+            // time as the main thread reads the dictionary, so both take its lock.
+            lock (_outputDebugList)
+            {
+                if (!_outputDebugList.ContainsKey(key))
+                    _outputDebugList.Add(key, value);
+                else _outputDebugList[key] = value;
+            }
         }
 
         private void SendMessageToPort(SerialPort serialPort, byte message, string portInformation = "")
@@ -508,15 +525,16 @@ namespace LorreNix.KFORCEPackage
             return temp;
         }
 
-        private void Thread_Retry(int portIndex)
+        private bool Thread_Retry()
         {
             if (!_stopAllThreads) /// if all platforms wasn't found
             {
                 // The 500 ms pause keeps a failing port from being reopened in a tight loop. The
-                // retry calls the probe again on this same thread rather than starting a new one.
+                // caller then probes again on this same thread rather than starting a new one.
                 Thread.Sleep(500);
-                Thread_SearchForPlatformOnPort(portIndex);
+                return true;
             }
+            return false;
         }
 
 
@@ -564,11 +582,14 @@ namespace LorreNix.KFORCEPackage
             }
 
             string output = string.Empty;
-            foreach (var item in _allExistingPortsOnComputer)
+            lock (_outputDebugList)
             {
-                // Names shorter than five characters, such as "COM3", get two extra spaces to line
-                // up the status column.
-                output += "\n - " + item + ((item.Length < 5) ? "  " : string.Empty) + " : " + Translate(_outputDebugList[item]);
+                foreach (var item in _allExistingPortsOnComputer)
+                {
+                    // Names shorter than five characters, such as "COM3", get two extra spaces to line
+                    // up the status column.
+                    output += "\n - " + item + ((item.Length < 5) ? "  " : string.Empty) + " : " + Translate(_outputDebugList[item]);
+                }
             }
             return output;
         }

@@ -98,8 +98,7 @@ namespace LorreNix.KFORCEPackage
 
 		private void Awake()
 		{
-			// A second manager destroys its own object, but the static references below are still
-			// reassigned from it before that happens.
+			// A second manager destroys its own object and leaves the static references to the first.
 			if (instance == null || instance == this)
 			{
 				instance = this;
@@ -107,6 +106,7 @@ namespace LorreNix.KFORCEPackage
 			else
 			{
 				Destroy(base.gameObject);
+				return;
 			}
 
 			Localization = localization;
@@ -493,7 +493,11 @@ namespace LorreNix.KFORCEPackage
 			}
 
 
-			// No zero-total check is made here; with no load on either board this divides by zero.
+			// With no load on either board the centre is reported as the middle, as above.
+			if (GetWeight_TotalRaw() == 0)
+			{
+				return new Vector2(.5f, .5f);
+			}
 			Vector2 FinalPosition = (positionFront * GetWeight_FrontRaw() + positionRearLeft * GetLeftWeight_RearRaw() + positionRearRight * GetRightWeight_RearRaw()) / GetWeight_TotalRaw();
 
 

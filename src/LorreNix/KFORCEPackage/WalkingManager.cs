@@ -53,6 +53,11 @@ namespace LorreNix.KFORCEPackage
                     _walkingData.Add(new WalkStep() { side = _walkingSide, time = DateTime.Now });
                 }
             }
+            // No side change for stepMaxTime ends the walking.
+            if (_walkingData.Count != 0 && (DateTime.Now - _walkingData[_walkingData.Count - 1].time).TotalSeconds >= stepMaxTime)
+            {
+                _isWalking = false;
+            }
 
             if (newSide)
             {
