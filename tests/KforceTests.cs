@@ -61,6 +61,19 @@ public class KforceTests : UnityTest
         return done();
     }
 
+    // A manager reading from the two peers as its found ports, once the left reader has asked for data.
+    static K Listening(PtyPeer left, PtyPeer right)
+    {
+        K k = Manager(search: false);
+        k.autoTareOnStart = false;
+        (k.localization.foundPortNameLeft, k.localization.foundPortNameRight) = (left.Name, right.Name);
+        k.StartListeningFromPlatforms();
+        Player.Frame(1f);
+        Frames(3);
+        Assert.Equal(new byte[] { 0x46, 0x56, 0x11 }, left.Read(3));
+        return k;
+    }
+
     static K Reading(UnityAction ready = null)
     {
         K k = Manager();
@@ -302,13 +315,7 @@ public class KforceTests : UnityTest
     public void FramesSplitOnTheMarkerAndSmallLoadsFallInTheDeadBand()
     {
         PtyPeer left = Peer(), right = Peer();
-        K k = Manager(search: false);
-        k.autoTareOnStart = false;
-        (k.localization.foundPortNameLeft, k.localization.foundPortNameRight) = (left.Name, right.Name);
-        k.StartListeningFromPlatforms();
-        Player.Frame(1f);
-        Frames(3);
-        Assert.Equal(new byte[] { 0x46, 0x56, 0x11 }, left.Read(3));
+        K k = Listening(left, right);
         // RL 5 000, RR 10 000, FR 10 001, FL 4 000 000, cut anywhere.
         left.Write(0xFF, 0xFF, 0xFE, 1, 2, 0x00, 0x13, 0x88, 0x00, 0x27, 0x10, 0x00);
         left.Write(0x27, 0x11, 0x3D, 0x09, 0x00, 0xFF, 0xFF);
@@ -346,13 +353,7 @@ public class KforceTests : UnityTest
     {
         PtyPeer left = Peer(), right = Peer();
         string pts = Target(Target(left.Name));
-        K k = Manager(search: false);
-        k.autoTareOnStart = false;
-        (k.localization.foundPortNameLeft, k.localization.foundPortNameRight) = (left.Name, right.Name);
-        k.StartListeningFromPlatforms();
-        Player.Frame(1f);
-        Frames(3);
-        Assert.Equal(new byte[] { 0x46, 0x56, 0x11 }, left.Read(3));
+        K k = Listening(left, right);
         left.Write(0xFF, 0xFF, 0xFE, 0, 0, 0xFF, 0xFF, 0xFE);
         Assert.True(Until(k.listenerLeft.platformData.IsInitialized, frames: false));
         Assert.Equal(1, Opened(pts));
