@@ -14,6 +14,6 @@ public class RotateVaisseau : MonoBehaviour
     void Update()
     {
         // Turns about -Y; multiplying by deltaTime makes speed degrees per second.
-        transform.gameObject.transform.Rotate(Vector3.down * Time.deltaTime * speed);
+        transform.Rotate(Vector3.down * Time.deltaTime * speed);
     }
 }
