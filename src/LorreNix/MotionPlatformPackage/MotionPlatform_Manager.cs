@@ -72,8 +72,8 @@ namespace LorreNix.MotionPlatformPackage
         {
             if (controller_MotionVR == null || controller_MotionVR.Length == 0)
                 return null;
-            if (_currentController == null && controller_MotionVR.Length > 2)
-                _currentController = controller_MotionVR[2];// (MotionPlatform_Manager.PlatformType.Prosimu_P5MP);
+            if (_currentController == null && controller_MotionVR.Length > (int)PlatformType.Prosimu_P5MP)
+                _currentController = controller_MotionVR[(int)PlatformType.Prosimu_P5MP];
 
             return _currentController;
         }
