@@ -128,8 +128,8 @@ namespace LorreNix.MotionPlatformPackage
                 float length = GetPlatformWidthMeters(); //Platform Width
 
                 //Compute Max angle in deg
-                float maxAngle_RightLeft = (float)Mathf.Atan(depth_RightLeft / Width) * Mathf.Rad2Deg;
-                float maxAngle_FrontBack = (float)Mathf.Atan(depth_FrontBack / length) * Mathf.Rad2Deg;
+                float maxAngle_RightLeft = Mathf.Atan(depth_RightLeft / Width) * Mathf.Rad2Deg;
+                float maxAngle_FrontBack = Mathf.Atan(depth_FrontBack / length) * Mathf.Rad2Deg;
 
                 #endregion
 
@@ -307,7 +307,7 @@ namespace LorreNix.MotionPlatformPackage
                         powerCap = 1;
                     // Percent is scaled to 16 bits: 100 gives FFFF and 50 gives 7FFF. The "0" pad
                     // gives four hex digits to a scaled value below 0x1000: 1 gives "028F".
-                    string hexa = (65535 * powerCap) / 100 < 4096 ? "0" + ((int)((65535 * powerCap) / 100)).ToString("X") : ((int)((65535 * powerCap) / 100)).ToString("X");
+                    string hexa = (65535 * powerCap) / 100 < 4096 ? "0" + ((65535 * powerCap) / 100).ToString("X") : ((65535 * powerCap) / 100).ToString("X");
                     // Same 12-byte AA ... 55 00 framing as position frames, with command 01 04.
                     SendHexToPlatform(new string[] { "AA", "01", "04", hexa.Substring(0, 2), hexa.Substring(2, 2), "00", "00", "00", "00", "00", "55", "00" });
                     return true;
