@@ -164,8 +164,8 @@ namespace LorreNix.MotionPlatformPackage
             {
                 // Euler angles come back as 0..360; values above 180 are remapped to negative so
                 // 350 becomes -10.
-                float pitch = platform.transform.localEulerAngles.x > 180f ? platform.transform.localEulerAngles.x - 360f : platform.transform.localEulerAngles.x;
-                float roll = platform.transform.localEulerAngles.z > 180f ? platform.transform.localEulerAngles.z - 360f : platform.transform.localEulerAngles.z;
+                float pitch = platform.localEulerAngles.x > 180f ? platform.localEulerAngles.x - 360f : platform.localEulerAngles.x;
+                float roll = platform.localEulerAngles.z > 180f ? platform.localEulerAngles.z - 360f : platform.localEulerAngles.z;
 
                 Vector2 maximums = GetRelativesMaxAmplitudes(pitch, roll);
 
