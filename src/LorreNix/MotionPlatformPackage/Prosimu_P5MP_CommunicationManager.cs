@@ -384,10 +384,10 @@ namespace LorreNix.MotionPlatformPackage
             }
             private byte[] GetBytesFromValues(float[] pistonsValue)
             {
-                int[] _lastTime = GetPistonsLogicalValueFromValue(pistonsValue);
+                int[] logicalValues = GetPistonsLogicalValueFromValue(pistonsValue);
                 // Records actuator 1's last encoded value.
-                lastVerrin1LogicalValue = _lastTime[0];
-                string[] pistonsHex = GetPistonsHexFromLogicalValues(_lastTime);
+                lastVerrin1LogicalValue = logicalValues[0];
+                string[] pistonsHex = GetPistonsHexFromLogicalValues(logicalValues);
 
                 byte[] bytes = new byte[12];
                 bytes[0] = Convert.ToByte("AA", 16); //0xAA
