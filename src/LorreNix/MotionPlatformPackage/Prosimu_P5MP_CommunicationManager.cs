@@ -122,14 +122,14 @@ namespace LorreNix.MotionPlatformPackage
                 // Tilt is limited by the whole usable stroke spread across the platform span; the
                 // x angle uses length and the y angle uses width.
                 float depth_RightLeft = GetVerrinMaxSize(); //Vertical depth during run-time
-                float Width = GetPlatformLengthMeters(); //Platform Length
+                float length = GetPlatformLengthMeters(); //Platform Length
 
                 float depth_FrontBack = GetVerrinMaxSize(); //Vertical depth during run-time
-                float length = GetPlatformWidthMeters(); //Platform Width
+                float width = GetPlatformWidthMeters(); //Platform Width
 
                 //Compute Max angle in deg
-                float maxAngle_RightLeft = Mathf.Atan(depth_RightLeft / Width) * Mathf.Rad2Deg;
-                float maxAngle_FrontBack = Mathf.Atan(depth_FrontBack / length) * Mathf.Rad2Deg;
+                float maxAngle_RightLeft = Mathf.Atan(depth_RightLeft / length) * Mathf.Rad2Deg;
+                float maxAngle_FrontBack = Mathf.Atan(depth_FrontBack / width) * Mathf.Rad2Deg;
 
                 #endregion
 
