@@ -240,9 +240,9 @@ namespace LorreNix.MotionPlatformPackage
         public static Vector3 ProjectPointOnPlane(Vector3 plane_origin, Vector3 plane_normal, Vector3 point)
         {
             Vector3 normalized = plane_normal.normalized;
-            Vector3 rhs = point - plane_origin;
-            float num = Vector3.Dot(rhs, normalized);
-            return point - num * normalized;
+            Vector3 originToPoint = point - plane_origin;
+            float distance = Vector3.Dot(originToPoint, normalized);
+            return point - distance * normalized;
         }
 
         //KEYBOARD INPUTS
