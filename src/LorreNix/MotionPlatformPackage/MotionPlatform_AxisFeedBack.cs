@@ -20,11 +20,10 @@ namespace LorreNix.MotionPlatformPackage
             float magnitude = Mathf.Clamp01(new Vector2(mod.roll, mod.pitch).magnitude);
             if (cursor2D)
             {
-                RectTransform r = cursor2D;
                 // Places the cursor on a unit disc mapped into anchor space 0..1, centred at 0.5.
                 Vector2 v = new Vector2(.5f + .5f * magnitude * Mathf.Cos(theta * Mathf.Deg2Rad), .5f + .5f * magnitude * Mathf.Sin(theta * Mathf.Deg2Rad));
                 cursor2D.anchorMax = v;
-                r.anchorMin = v;
+                cursor2D.anchorMin = v;
             }
             if (cursor1D)
             {
