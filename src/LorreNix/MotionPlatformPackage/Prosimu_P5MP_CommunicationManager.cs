@@ -122,14 +122,14 @@ namespace LorreNix.MotionPlatformPackage
                 // Tilt is limited by the whole usable stroke spread across the platform span; the
                 // x angle uses length and the y angle uses width.
                 float depth_RightLeft = GetVerrinMaxSize(); //Vertical depth during run-time
-                float Width = GetPlatformLengthMeters(); //Platform Length
+                float length = GetPlatformLengthMeters(); //Platform Length
 
                 float depth_FrontBack = GetVerrinMaxSize(); //Vertical depth during run-time
-                float length = GetPlatformWidthMeters(); //Platform Width
+                float width = GetPlatformWidthMeters(); //Platform Width
 
                 //Compute Max angle in deg
-                float maxAngle_RightLeft = (float)Mathf.Atan(depth_RightLeft / Width) * Mathf.Rad2Deg;
-                float maxAngle_FrontBack = (float)Mathf.Atan(depth_FrontBack / length) * Mathf.Rad2Deg;
+                float maxAngle_RightLeft = Mathf.Atan(depth_RightLeft / length) * Mathf.Rad2Deg;
+                float maxAngle_FrontBack = Mathf.Atan(depth_FrontBack / width) * Mathf.Rad2Deg;
 
                 #endregion
 
@@ -164,8 +164,8 @@ namespace LorreNix.MotionPlatformPackage
             {
                 // Euler angles come back as 0..360; values above 180 are remapped to negative so
                 // 350 becomes -10.
-                float pitch = platform.transform.localEulerAngles.x > 180f ? platform.transform.localEulerAngles.x - 360f : platform.transform.localEulerAngles.x;
-                float roll = platform.transform.localEulerAngles.z > 180f ? platform.transform.localEulerAngles.z - 360f : platform.transform.localEulerAngles.z;
+                float pitch = platform.localEulerAngles.x > 180f ? platform.localEulerAngles.x - 360f : platform.localEulerAngles.x;
+                float roll = platform.localEulerAngles.z > 180f ? platform.localEulerAngles.z - 360f : platform.localEulerAngles.z;
 
                 Vector2 maximums = GetRelativesMaxAmplitudes(pitch, roll);
 
@@ -307,7 +307,7 @@ namespace LorreNix.MotionPlatformPackage
                         powerCap = 1;
                     // Percent is scaled to 16 bits: 100 gives FFFF and 50 gives 7FFF. The "0" pad
                     // gives four hex digits to a scaled value below 0x1000: 1 gives "028F".
-                    string hexa = (65535 * powerCap) / 100 < 4096 ? "0" + ((int)((65535 * powerCap) / 100)).ToString("X") : ((int)((65535 * powerCap) / 100)).ToString("X");
+                    string hexa = (65535 * powerCap) / 100 < 4096 ? "0" + ((65535 * powerCap) / 100).ToString("X") : ((65535 * powerCap) / 100).ToString("X");
                     // Same 12-byte AA ... 55 00 framing as position frames, with command 01 04.
                     SendHexToPlatform(new string[] { "AA", "01", "04", hexa.Substring(0, 2), hexa.Substring(2, 2), "00", "00", "00", "00", "00", "55", "00" });
                     return true;
@@ -384,10 +384,10 @@ namespace LorreNix.MotionPlatformPackage
             }
             private byte[] GetBytesFromValues(float[] pistonsValue)
             {
-                int[] _lastTime = GetPistonsLogicalValueFromValue(pistonsValue);
+                int[] logicalValues = GetPistonsLogicalValueFromValue(pistonsValue);
                 // Records actuator 1's last encoded value.
-                lastVerrin1LogicalValue = _lastTime[0];
-                string[] pistonsHex = GetPistonsHexFromLogicalValues(_lastTime);
+                lastVerrin1LogicalValue = logicalValues[0];
+                string[] pistonsHex = GetPistonsHexFromLogicalValues(logicalValues);
 
                 byte[] bytes = new byte[12];
                 bytes[0] = Convert.ToByte("AA", 16); //0xAA
