@@ -31,7 +31,7 @@ public class CM_Controller : MonoBehaviour
         // This maps controllerType to input axis names, and each name must exist in the Input
         // Manager. Type 1 uses the _T500 names, and type 2 changes only steering and roll.
         // Steering and roll always share one axis, and any other type leaves the names unchanged.
-        if(config.controllerType==0){
+        if(config.controllerType==Config_SimulationAutoroute.SimulationControllerType.joypad){
             inputs.accelAxis = "Accel";
             inputs.brakeAxis = "Brake";
             inputs.steerAxis = "Horizontal";
@@ -39,7 +39,7 @@ public class CM_Controller : MonoBehaviour
 		    inputs.boostButton = "Boost";
             inputs.ebrakeAxis = "Ebrake";
         }
-        if(config.controllerType==1){
+        if(config.controllerType==Config_SimulationAutoroute.SimulationControllerType.wheelSim){
             inputs.accelAxis = "Accel_T500";
             inputs.brakeAxis = "Brake_T500";
             inputs.steerAxis = "Horizontal_T500";
@@ -47,7 +47,7 @@ public class CM_Controller : MonoBehaviour
             inputs.boostButton = "Boost_T500";
             inputs.ebrakeAxis = "Ebrake";
         }
-        if(config.controllerType==2){
+        if(config.controllerType==Config_SimulationAutoroute.SimulationControllerType.wheel){
             inputs.accelAxis = "Accel";
             inputs.brakeAxis = "Brake";
             inputs.steerAxis = "Horizontal_458v2";

@@ -34,9 +34,9 @@ public class CarToogleLight : MonoBehaviour
 	{
 		// Only the term for the current controllerType is non-zero. Types 0 and 2 share the
 		// "Lights" axis, and any other type reads 0. UpKey and DownKey step like the axis.
-		float axis = (config_SimulationAutoroute.controllerType == 0 ? Input.GetAxisRaw("Lights") : 0)
-            + (config_SimulationAutoroute.controllerType == 1 ? Input.GetAxisRaw("Lights_T500") : 0)
-            + (config_SimulationAutoroute.controllerType == 2 ? Input.GetAxisRaw("Lights") : 0)
+		float axis = (config_SimulationAutoroute.controllerType == Config_SimulationAutoroute.SimulationControllerType.joypad ? Input.GetAxisRaw("Lights") : 0)
+            + (config_SimulationAutoroute.controllerType == Config_SimulationAutoroute.SimulationControllerType.wheelSim ? Input.GetAxisRaw("Lights_T500") : 0)
+            + (config_SimulationAutoroute.controllerType == Config_SimulationAutoroute.SimulationControllerType.wheel ? Input.GetAxisRaw("Lights") : 0)
             + (Input.GetKey(UpKey) ? 1 : 0) - (Input.GetKey(DownKey) ? 1 : 0);
 		if (manualLights)
 		{
