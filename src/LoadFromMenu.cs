@@ -35,15 +35,15 @@ public class LoadFromMenu : MonoBehaviour {
             Debug.LogError("Can't find config GameObject");
             return;
         }
-        nb_ias.value = (float) config.vehiculesDensity;
+        nb_ias.value = config.vehiculesDensity;
         ias.isOn = config.vehiculesDensity > 0;
         tunnel.isOn= config.enableTunnels;
-        tunnel_speed.value = (float) config.tunnelDefilementSpeed;
+        tunnel_speed.value = config.tunnelDefilementSpeed;
         weather.value = config.weatherIndex;
         // A duration of 0 on the slider stands for "rotation off", so a disabled rotation shows as
         // 0 whatever duration is stored.
         weatherspeed.value = (config.weatherRotationDurationInMinutes*(config.weatherRotation ? 1:0));
-        hour.value = (float) config.timeHour;
+        hour.value = config.timeHour;
         hourspeed.value =  ((config.timeRotationDurationInMinutes)*(config.timeRotation ? 1:0));
         // Index is (limit-30)/20 wrapped to 0..5, so 130 km/h maps to 5 and 150 maps to 0
         // ((150-30)/20 = 6, 6 % 6 = 0), matching the write-back in Update.
