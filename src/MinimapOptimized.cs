@@ -48,7 +48,6 @@ public class MinimapOptimized : MonoBehaviour {
 
     private string OurTempSquareImageLocation() {
         // Each call overwrites the same file.
-        string path = Application.persistentDataPath + "/texture.png";
-        return path;
+        return Application.persistentDataPath + "/texture.png";
     }
 }

@@ -86,9 +86,7 @@ public class QualitySettingsManager : MonoBehaviour
 
     private string GetCGDeviceName()
     {
-        string clearName = SystemInfo.graphicsDeviceName;
-        
-        return clearName;
+        return SystemInfo.graphicsDeviceName;
     }
 
 	// TOP 10 FROM HIGH END TO OLDEST (NO TEST)
