@@ -26,8 +26,8 @@ public class Spawn : MonoBehaviour
 		}
 		// The index wraps by child count, so spawn 5 with 3 children picks child 2. Needs at least
 		// one child and a non-negative spawn value.
-		gameObjectToSpawn.transform.position = transform.GetChild(config_SimulationAutoroute.spawn % transform.childCount).transform.position;
-        gameObjectToSpawn.transform.eulerAngles = transform.GetChild(config_SimulationAutoroute.spawn % transform.childCount).transform.eulerAngles;
+		gameObjectToSpawn.transform.position = transform.GetChild(config_SimulationAutoroute.spawn % transform.childCount).position;
+        gameObjectToSpawn.transform.eulerAngles = transform.GetChild(config_SimulationAutoroute.spawn % transform.childCount).eulerAngles;
     }
 
     // Update is called once per frame
