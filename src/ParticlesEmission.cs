@@ -97,10 +97,10 @@ public class ParticlesEmission : MonoBehaviour
                             if(!_particleSystems[j].isPlaying) {
                                 _particleSystems[j].Play();
                             }
-                            var emission1 = _particleSystems[j].emission; 
+                            var emission = _particleSystems[j].emission; 
                             // Emission is intensity×shelter times the initial rate, so sheltered
                             // rain emits nothing but keeps playing.
-                            emission1.rateOverTime = _particlesSystems_initEmission[j] * rainIntensity.getCurrentIntensity()*rainMultiplier;
+                            emission.rateOverTime = _particlesSystems_initEmission[j] * rainIntensity.getCurrentIntensity()*rainMultiplier;
 
                             var vel = _particleSystems[j].velocityOverLifetime;
                             // Speed is added per axis to the initial velocity so rain streaks tilt
