@@ -26,7 +26,7 @@ public class ChooseAvatar : MonoBehaviour
         ChooseGender(true);
     }
     private Gender prevgender;
-    private bool prevbool;
+    private bool prevavatar;
     // Update is called once per frame
     void Update()
     {
@@ -42,9 +42,9 @@ public class ChooseAvatar : MonoBehaviour
 
     void ChooseGender(bool force=false){
         // Objects are re-applied only when the gender or the avatar flag changes.
-        if(force || prevgender != gender || prevbool != config_SimulationAutoroute.avatar){
+        if(force || prevgender != gender || prevavatar != config_SimulationAutoroute.avatar){
             prevgender = gender;
-            prevbool = config_SimulationAutoroute.avatar;
+            prevavatar = config_SimulationAutoroute.avatar;
             // Both avatars stay hidden when avatar is false or the gender is neither Male nor
             // Female.
             avatar_male.SetActive(gender == Gender.Male && config_SimulationAutoroute.avatar);
