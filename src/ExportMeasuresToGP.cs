@@ -23,7 +23,7 @@ public class ExportMeasuresToGP : MonoBehaviour
             // One decimal place, so 12.34 shows as "12.3".
             text.text = rep.ToString("F1");
 
-            CommunicationParameter parameter = new CommunicationParameter(new DictionaryStringString(), (ParameterStatusType)2, (ParameterUIComponentType)1, null, "none", new List<Object> { null, text}, false, AParameter.Type.RESULTPARAMETER, string.Empty, " °", false);
+            CommunicationParameter parameter = new CommunicationParameter(new DictionaryStringString(), ParameterStatusType.GLOBAL_FSM, ParameterUIComponentType.INPUTFIELD, null, "none", new List<Object> { null, text}, false, AParameter.Type.RESULTPARAMETER, string.Empty, " °", false);
             parameter.Name["French"] = "Mesure " + i;
             parameter.Name["English"] = "Measure " + i;
             // Keyed by Id, so a repeated Id replaces the earlier entry; only the first module
