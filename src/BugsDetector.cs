@@ -42,7 +42,7 @@ public class BugsDetector : MonoBehaviour
             var angles = Mathf.Abs(Vector3.Angle(angle, vec));
             // The threshold is atan(radius·factor − 0.1·size, 1.524) in degrees; 57.29578 converts
             // radians to degrees. If several bugs fall inside it, the one closest to the aim wins.
-            if (angles < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * 57.29578f && angles < plusPetitAngle)
+            if (angles < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * Mathf.Rad2Deg && angles < plusPetitAngle)
             {
                 plusPetitAngle = angles;
                 m_targeted = true;
