@@ -31,8 +31,7 @@ public class BugsDetector : MonoBehaviour
         float plusPetitAngle = float.MaxValue;
         for (int i = 0; i < m_bugs.Count; i++)
         {
-            Vector3 vecti = m_bugs[i].transform.position;
-            Vector3 vec = (vecti) - transform.position;
+            Vector3 vec = m_bugs[i].transform.position - transform.position;
             vec = vec.normalized;
             Vector3 angle = m_GUI_reticule.transform.position - transform.position;
             angle.Normalize();

@@ -88,8 +88,7 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
         // Re-pinned every frame at a fixed offset in front of the head.
         CanvasViseur.transform.localPosition = Vector3.zero;
 
-        Vector3 New = new Vector3(0.03682709f, 0.05634499f, 0.345932f);
-        CanvasViseur.transform.localPosition = New;
+        CanvasViseur.transform.localPosition = new Vector3(0.03682709f, 0.05634499f, 0.345932f);
         CanvasViseur.transform.localRotation = Quaternion.identity;
 
     }

@@ -11,9 +11,8 @@ public class ExportMeasuresToGP : MonoBehaviour
 {
     public void AddMeasuresToCommunicationHandler(int measures, CommunicationManagerHandler handler)
     {
-        int nb = measures;
         // Starts at 1 and stops before measures, so measures 4 exports "Repo 1" to "Repo 3".
-        for (int i = 1; i < nb; i++)
+        for (int i = 1; i < measures; i++)
         {
             float rep = FsmVariables.GlobalVariables.GetFsmFloat("Repo " + i).Value;
             Debug.Log("Value : " + i + " : " + rep);
@@ -30,6 +29,6 @@ public class ExportMeasuresToGP : MonoBehaviour
             // receives measures.
             handler.CommunicationModules[0].Parameters[parameter.Id] = parameter;
         }
-        Debug.Log("Measure added : " + nb);
+        Debug.Log("Measure added : " + measures);
     }
 }

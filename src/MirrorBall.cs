@@ -434,8 +434,7 @@ public class MirrorBall : MonoBehaviour
         // Each frame the sphere wall copies the reference rotation plus 90 degrees about X.
         if (m_sphere_wall)
         {
-            Quaternion vectorZero = m_shpere_example.rotation;
-            m_sphere_environment.rotation = vectorZero;
+            m_sphere_environment.rotation = m_shpere_example.rotation;
             m_sphere_environment.Rotate(new Vector3(90.0f, 0.0f, 0.0f));
         }
     }
