@@ -16,8 +16,8 @@ public class ExportMeasuresToGP : MonoBehaviour
         {
             float rep = FsmVariables.GlobalVariables.GetFsmFloat("Repo " + i).Value;
             Debug.Log("Value : " + i + " : " + rep);
-            GameObject obj = new GameObject();
-            Text text = obj.AddComponent<Text>();
+            GameObject textObject = new GameObject();
+            Text text = textObject.AddComponent<Text>();
 
             // One decimal place, so 12.34 shows as "12.3".
             text.text = rep.ToString("F1");
