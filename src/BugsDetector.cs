@@ -31,19 +31,19 @@ public class BugsDetector : MonoBehaviour
         float plusPetitAngle = float.MaxValue;
         for (int i = 0; i < m_bugs.Count; i++)
         {
-            Vector3 vec = m_bugs[i].transform.position - transform.position;
-            vec = vec.normalized;
-            Vector3 angle = m_GUI_reticule.transform.position - transform.position;
-            angle.Normalize();
+            Vector3 bugDirection = m_bugs[i].transform.position - transform.position;
+            bugDirection = bugDirection.normalized;
+            Vector3 reticuleDirection = m_GUI_reticule.transform.position - transform.position;
+            reticuleDirection.Normalize();
 
             // This is the angle between the reticule direction and the direction to the bug, both
             // measured from this object.
-            var angles = Mathf.Abs(Vector3.Angle(angle, vec));
+            var angle = Mathf.Abs(Vector3.Angle(reticuleDirection, bugDirection));
             // The threshold is atan(radius·factor − 0.1·size, 1.524) in degrees; 57.29578 converts
             // radians to degrees. If several bugs fall inside it, the one closest to the aim wins.
-            if (angles < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * Mathf.Rad2Deg && angles < plusPetitAngle)
+            if (angle < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * Mathf.Rad2Deg && angle < plusPetitAngle)
             {
-                plusPetitAngle = angles;
+                plusPetitAngle = angle;
                 m_targeted = true;
                 m_target = m_bugs[i];
             }
