@@ -102,16 +102,16 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
             
             // Setting parent keeps the world pose, so the local pose is saved here and restored
             // after reparenting.
-            Vector3 center = CanvasViseur.transform.localPosition;
-            Quaternion Centerbis = CanvasViseur.transform.localRotation;
-            Vector3 sier = CanvasViseur.transform.localScale;
+            Vector3 localPosition = CanvasViseur.transform.localPosition;
+            Quaternion localRotation = CanvasViseur.transform.localRotation;
+            Vector3 localScale = CanvasViseur.transform.localScale;
             
 
 
             CanvasViseur.gameObject.transform.parent = ControllerRight.gameObject.transform;     
-            CanvasViseur.transform.localPosition = center;
-            CanvasViseur.transform.localRotation = Centerbis;
-            CanvasViseur.transform.localScale = sier;
+            CanvasViseur.transform.localPosition = localPosition;
+            CanvasViseur.transform.localRotation = localRotation;
+            CanvasViseur.transform.localScale = localScale;
 
             Initialisationcontroller = true;
             Initialisationcasque = false;
