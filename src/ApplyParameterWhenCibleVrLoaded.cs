@@ -63,7 +63,7 @@ public class ApplyParameterWhenCibleVrLoaded : MonoBehaviour
             GameObject otherGameManager = GameObject.Find("CibleVrManager").gameObject;
             if (otherGameManager != gameObject)
             {
-                DestroyImmediate(gameObject.scene == SceneManager.GetActiveScene() ? gameObject : otherGameManager.gameObject);
+                DestroyImmediate(gameObject.scene == SceneManager.GetActiveScene() ? gameObject : otherGameManager);
                 VerifOtherGameManager = true;
             }
 

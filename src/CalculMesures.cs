@@ -119,7 +119,7 @@ public class CalculMesures : MonoBehaviour
                
                 foreach (float Valeur in ListeMesures)
                 {
-                    GameObject.Find("CibleVrManager").gameObject.GetComponent<ApplyParameterWhenCibleVrLoaded>().ListeMesures.Add(Valeur);
+                    GameObject.Find("CibleVrManager").GetComponent<ApplyParameterWhenCibleVrLoaded>().ListeMesures.Add(Valeur);
                 }
 
                 FinDesMesures = true;

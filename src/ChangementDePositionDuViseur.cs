@@ -61,14 +61,14 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
 
             // Detach and zero first, then reparent, so the head-relative pose starts from a known
             // state.
-            CanvasViseur.gameObject.transform.parent = null;
+            CanvasViseur.transform.parent = null;
 
             CanvasViseur.transform.position = Vector3.zero;
             CanvasViseur.transform.rotation = Quaternion.identity;
             CanvasViseur.transform.localPosition = Vector3.zero;
             CanvasViseur.transform.localRotation = Quaternion.identity;
 
-            CanvasViseur.gameObject.transform.parent = Head.gameObject.transform;
+            CanvasViseur.transform.parent = Head.transform;
 
 
 
@@ -108,7 +108,7 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
             
 
 
-            CanvasViseur.gameObject.transform.parent = ControllerRight.gameObject.transform;     
+            CanvasViseur.transform.parent = ControllerRight.transform;     
             CanvasViseur.transform.localPosition = localPosition;
             CanvasViseur.transform.localRotation = localRotation;
             CanvasViseur.transform.localScale = localScale;

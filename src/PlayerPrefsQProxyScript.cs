@@ -6,7 +6,7 @@ public class PlayerPrefsQProxyScript : MonoBehaviour {
 	public void Awake () {
 		if(dontDestroyOnLoad)
 		{
-			DontDestroyOnLoad(this.transform.gameObject);
+			DontDestroyOnLoad(this.gameObject);
 		}
 	}
     

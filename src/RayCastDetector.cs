@@ -39,11 +39,11 @@ void Start () {
     foreach (Transform t in RaycastCibleStockOut.transform) {
         // Gives each out ray its flag; the trace and analyse methods call GetComponent on it every
         // step.
-        t.transform.gameObject.AddComponent<RaycastCibleBool>();
+        t.gameObject.AddComponent<RaycastCibleBool>();
     }
     // Create raycast else it2s not working
     foreach (Transform t in RaycastCibleStockIn.transform) {
-        t.transform.gameObject.AddComponent<RaycastCibleBool>();
+        t.gameObject.AddComponent<RaycastCibleBool>();
     }
 
     // Must exist before the first FixedUpdate, which clears it.
@@ -188,7 +188,7 @@ void TraceRaycastIn(Transform Cible)
                 if (CibleDanstableau == false)
                 {
                     // Each object is listed once per step even when several in rays hit it.
-                    ListeelementDansViseur.Add(CibleDansViseur.gameObject);
+                    ListeelementDansViseur.Add(CibleDansViseur);
                 }
 
             }

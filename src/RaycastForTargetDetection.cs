@@ -27,11 +27,11 @@ public class RaycastForTargetDetection : MonoBehaviour {
       //Create raycast else it2s not working
       foreach(Transform t in RaycastCibleStockOut.transform) {
           // Each out ray needs the flag component read by the trace and analyse methods.
-          t.transform.gameObject.AddComponent<RaycastCibleBool>();
+          t.gameObject.AddComponent<RaycastCibleBool>();
       }
       // Create raycast else it2s not working
       foreach(Transform t in RaycastCibleStockIn.transform) {
-          t.transform.gameObject.AddComponent<RaycastCibleBool>();
+          t.gameObject.AddComponent<RaycastCibleBool>();
       }
 
 
