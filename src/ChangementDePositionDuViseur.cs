@@ -61,14 +61,14 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
 
             // Detach and zero first, then reparent, so the head-relative pose starts from a known
             // state.
-            CanvasViseur.gameObject.transform.parent = null;
+            CanvasViseur.transform.parent = null;
 
             CanvasViseur.transform.position = Vector3.zero;
             CanvasViseur.transform.rotation = Quaternion.identity;
             CanvasViseur.transform.localPosition = Vector3.zero;
             CanvasViseur.transform.localRotation = Quaternion.identity;
 
-            CanvasViseur.gameObject.transform.parent = Head.gameObject.transform;
+            CanvasViseur.transform.parent = Head.transform;
 
 
 
@@ -88,8 +88,7 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
         // Re-pinned every frame at a fixed offset in front of the head.
         CanvasViseur.transform.localPosition = Vector3.zero;
 
-        Vector3 New = new Vector3(0.03682709f, 0.05634499f, 0.345932f);
-        CanvasViseur.transform.localPosition = New;
+        CanvasViseur.transform.localPosition = new Vector3(0.03682709f, 0.05634499f, 0.345932f);
         CanvasViseur.transform.localRotation = Quaternion.identity;
 
     }
@@ -103,16 +102,16 @@ public class ChangementDePositionDuViseur : MonoBehaviour {
             
             // Setting parent keeps the world pose, so the local pose is saved here and restored
             // after reparenting.
-            Vector3 center = CanvasViseur.transform.localPosition;
-            Quaternion Centerbis = CanvasViseur.transform.localRotation;
-            Vector3 sier = CanvasViseur.transform.localScale;
+            Vector3 localPosition = CanvasViseur.transform.localPosition;
+            Quaternion localRotation = CanvasViseur.transform.localRotation;
+            Vector3 localScale = CanvasViseur.transform.localScale;
             
 
 
-            CanvasViseur.gameObject.transform.parent = ControllerRight.gameObject.transform;     
-            CanvasViseur.transform.localPosition = center;
-            CanvasViseur.transform.localRotation = Centerbis;
-            CanvasViseur.transform.localScale = sier;
+            CanvasViseur.transform.parent = ControllerRight.transform;     
+            CanvasViseur.transform.localPosition = localPosition;
+            CanvasViseur.transform.localRotation = localRotation;
+            CanvasViseur.transform.localScale = localScale;
 
             Initialisationcontroller = true;
             Initialisationcasque = false;
