@@ -39,8 +39,8 @@ public class BugsDetector : MonoBehaviour
             // This is the angle between the reticule direction and the direction to the bug, both
             // measured from this object.
             var angle = Mathf.Abs(Vector3.Angle(reticuleDirection, bugDirection));
-            // The threshold is atan(radius·factor − 0.1·size, 1.524) in degrees; 57.29578 converts
-            // radians to degrees. If several bugs fall inside it, the one closest to the aim wins.
+            // The threshold is atan(radius·factor − 0.1·size, 1.524) in degrees. If several
+            // bugs fall inside it, the one closest to the aim wins.
             if (angle < Mathf.Atan2((m_rayon * m_factorRay) - 0.1f * m_size_insect, 1.524f) * Mathf.Rad2Deg && angle < plusPetitAngle)
             {
                 plusPetitAngle = angle;

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class DictionaryStringString : Dictionary<string, string> { }
 
 /// <summary>
-/// Where a parameter's value lives; ExportMeasuresToGP casts the value 2.
+/// Where a parameter's value lives.
 /// </summary>
 public enum ParameterStatusType
 {
@@ -18,7 +18,7 @@ public enum ParameterStatusType
 }
 
 /// <summary>
-/// The UI component that edits a parameter (UI index 0); ExportMeasuresToGP casts the value 1.
+/// The UI component that edits a parameter (UI index 0).
 /// </summary>
 public enum ParameterUIComponentType
 {
