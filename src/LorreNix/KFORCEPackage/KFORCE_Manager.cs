@@ -68,32 +68,32 @@ namespace LorreNix.KFORCEPackage
 		/// </summary>
 		public string Translate(State state)
 		{
-			string text = string.Empty;
-			string text2 = string.Empty;
+			string fr = string.Empty;
+			string en = string.Empty;
 			switch (state)
 			{
 				case State.Inactive:
-					text = "En Attente";
-					text2 = "Inactive";
+					fr = "En Attente";
+					en = "Inactive";
 					break;
 				case State.Searching:
-					text = "Recherche";
-					text2 = "Searching";
+					fr = "Recherche";
+					en = "Searching";
 					break;
 				case State.PlatformsFound:
-					text = "Plateformes trouvées";
-					text2 = "Platforms found";
+					fr = "Plateformes trouvées";
+					en = "Platforms found";
 					break;
 				case State.Reading:
-					text = "Lecture";
-					text2 = "Reading";
+					fr = "Lecture";
+					en = "Reading";
 					break;
 				case State.Stopped:
-					text = "Arrêt";
-					text2 = "Stopped";
+					fr = "Arrêt";
+					en = "Stopped";
 					break;
 			}
-			return (I2.Loc.LocalizationManager.CurrentLanguage == "French") ? text : text2;
+			return (I2.Loc.LocalizationManager.CurrentLanguage == "French") ? fr : en;
 		}
 
 		private void Awake()
