@@ -630,7 +630,7 @@ namespace LorreNix.KFORCEPackage
                 serialPort = new SerialPort(port);
                 serialPort.BaudRate = 9600;
                 serialPort.Parity = Parity.None;
-                serialPort.DataBits = (int)8;
+                serialPort.DataBits = 8;
                 serialPort.StopBits = StopBits.One;
                 serialPort.WriteTimeout = 2000;
                 serialPort.ReadTimeout = 2000;
@@ -898,7 +898,7 @@ namespace LorreNix.KFORCEPackage
                 Debug.Log("  - THREAD" + _portInformation + ": Send message to port : " + message);
             }
             //Ecriture de texte sur le port  
-            serialPort.Write((string)message);
+            serialPort.Write(message);
         }
 
         #endregion
