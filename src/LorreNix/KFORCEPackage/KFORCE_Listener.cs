@@ -664,13 +664,13 @@ namespace LorreNix.KFORCEPackage
                     List<string> listeReception = new List<string>();
                     while (serialPort.IsOpen && !_stopThread)
                     {                                                                 
-                        int num = serialPort.ReadByte();
+                        int receivedByte = serialPort.ReadByte();
                         // -1 is the end of the stream, which a port gives once its device is gone.
-                        if (num < 0)
+                        if (receivedByte < 0)
                         {
                             throw new System.IO.IOException("End of stream");
                         }
-                        string st = decToHex(num);
+                        string st = decToHex(receivedByte);
 
                         listeReception.Add(st);
 

@@ -250,11 +250,11 @@ namespace LorreNix.KFORCEPackage
                         // ReadByte notices a stop only after a byte arrives or the read times out.
                         if (_stopAllThreads) break;//stop this loop if thread stop
                         /// get data from serial port
-                        int number = serialPort.ReadByte();
+                        int receivedByte = serialPort.ReadByte();
                         // Bytes are appended as single characters until CompatibleName gives a
                         // verdict. A silent device never grows the buffer and ends on the 2000 ms
                         // read timeout instead.
-                        result += (char)number;
+                        result += (char)receivedByte;
 
                         /// if ascii name found or unexpected thing found
                         int foundName = CompatibleName(result);
