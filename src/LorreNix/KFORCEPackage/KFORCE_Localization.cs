@@ -515,14 +515,14 @@ namespace LorreNix.KFORCEPackage
         {
             // "X" gives uppercase hex. Single digits are padded to two, so 8 becomes "08" and 16
             // becomes "10".
-            string temp = dec.ToString("X");
-            if (temp.Length == 0)
+            string hex = dec.ToString("X");
+            if (hex.Length == 0)
                 return "00";
 
-            if (temp.Length == 1)
-                return "0" + temp;
+            if (hex.Length == 1)
+                return "0" + hex;
 
-            return temp;
+            return hex;
         }
 
         private bool Thread_Retry()
