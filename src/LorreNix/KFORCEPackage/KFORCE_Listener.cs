@@ -75,17 +75,17 @@ namespace LorreNix.KFORCEPackage
                 /// </summary>
                 private int GetValueFromInformation(List<string> information, int startIndex, int count)
                 {
-                    string id = string.Empty;
+                    string hex = string.Empty;
                     for (var i = startIndex; i < Mathf.Min(information.Count, startIndex + count); i++)
                     {
-                        id += string.Empty + information[i];
+                        hex += string.Empty + information[i];
                     }
-                    if (id == string.Empty)
+                    if (hex == string.Empty)
                     {
                         return -1;
                     }
 
-                    return int.Parse(id, NumberStyles.HexNumber);
+                    return int.Parse(hex, NumberStyles.HexNumber);
                 }
 
                 /// <summary>
