@@ -70,9 +70,7 @@ namespace LorreNix.KFORCEPackage
                 return Vector2.zero;
             }
         
-            Vector2 res  = ApplySensitivity(GetAxisFormUnit(KFORCE_Manager.instance.GetAverageUnitCenterOfMass()));
-           
-            return res;
+            return ApplySensitivity(GetAxisFormUnit(KFORCE_Manager.instance.GetAverageUnitCenterOfMass()));
         }
         /// <summary>
         /// Same scaling as GetAxis but skips Sensitivity and clamping, so a reading outside 0..1
@@ -90,9 +88,7 @@ namespace LorreNix.KFORCEPackage
                 return Vector2.zero;
             }
 
-            Vector2 res = GetAxisFormUnit(KFORCE_Manager.instance.GetAverageUnitCenterOfMass());
-
-            return res;
+            return GetAxisFormUnit(KFORCE_Manager.instance.GetAverageUnitCenterOfMass());
         }
 
         public string GetInputHorizontalName()

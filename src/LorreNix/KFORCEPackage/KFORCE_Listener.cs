@@ -670,9 +670,7 @@ namespace LorreNix.KFORCEPackage
                         {
                             throw new System.IO.IOException("End of stream");
                         }
-                        string st = decToHex(receivedByte);
-
-                        listeReception.Add(st);
+                        listeReception.Add(decToHex(receivedByte));
 
                         // A frame ends with FF FF FE; everything before the marker is handed over
                         // and the marker bytes stay as the start of the next buffer.

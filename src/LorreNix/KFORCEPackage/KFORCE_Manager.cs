@@ -498,10 +498,7 @@ namespace LorreNix.KFORCEPackage
 			{
 				return new Vector2(.5f, .5f);
 			}
-			Vector2 FinalPosition = (positionFront * GetWeight_FrontRaw() + positionRearLeft * GetLeftWeight_RearRaw() + positionRearRight * GetRightWeight_RearRaw()) / GetWeight_TotalRaw();
-
-
-			return FinalPosition;
+			return (positionFront * GetWeight_FrontRaw() + positionRearLeft * GetLeftWeight_RearRaw() + positionRearRight * GetRightWeight_RearRaw()) / GetWeight_TotalRaw();
 		}
 
 		/// <summary>

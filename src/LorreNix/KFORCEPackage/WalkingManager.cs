@@ -96,8 +96,7 @@ namespace LorreNix.KFORCEPackage
             }
             float horizontalPosition = KFORCE_Manager.instance.GetWeight_RightRaw() / KFORCE_Manager.instance.GetWeight_TotalRaw();
             // Maps the right-side share 0..1 to -1..1: 0.5 gives 0, 0.8 gives 0.6.
-            float result = 2 * horizontalPosition - 1;
-            return result;
+            return 2 * horizontalPosition - 1;
         }
 
         /// <summary>
