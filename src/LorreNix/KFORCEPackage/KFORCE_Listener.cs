@@ -75,17 +75,17 @@ namespace LorreNix.KFORCEPackage
                 /// </summary>
                 private int GetValueFromInformation(List<string> information, int startIndex, int count)
                 {
-                    string id = string.Empty;
+                    string hex = string.Empty;
                     for (var i = startIndex; i < Mathf.Min(information.Count, startIndex + count); i++)
                     {
-                        id += string.Empty + information[i];
+                        hex += string.Empty + information[i];
                     }
-                    if (id == string.Empty)
+                    if (hex == string.Empty)
                     {
                         return -1;
                     }
 
-                    return int.Parse(id, NumberStyles.HexNumber);
+                    return int.Parse(hex, NumberStyles.HexNumber);
                 }
 
                 /// <summary>
@@ -630,7 +630,7 @@ namespace LorreNix.KFORCEPackage
                 serialPort = new SerialPort(port);
                 serialPort.BaudRate = 9600;
                 serialPort.Parity = Parity.None;
-                serialPort.DataBits = (int)8;
+                serialPort.DataBits = 8;
                 serialPort.StopBits = StopBits.One;
                 serialPort.WriteTimeout = 2000;
                 serialPort.ReadTimeout = 2000;
@@ -664,15 +664,13 @@ namespace LorreNix.KFORCEPackage
                     List<string> listeReception = new List<string>();
                     while (serialPort.IsOpen && !_stopThread)
                     {                                                                 
-                        int num = serialPort.ReadByte();
+                        int receivedByte = serialPort.ReadByte();
                         // -1 is the end of the stream, which a port gives once its device is gone.
-                        if (num < 0)
+                        if (receivedByte < 0)
                         {
                             throw new System.IO.IOException("End of stream");
                         }
-                        string st = decToHex(num);
-
-                        listeReception.Add(st);
+                        listeReception.Add(decToHex(receivedByte));
 
                         // A frame ends with FF FF FE; everything before the marker is handed over
                         // and the marker bytes stay as the start of the next buffer.
@@ -898,7 +896,7 @@ namespace LorreNix.KFORCEPackage
                 Debug.Log("  - THREAD" + _portInformation + ": Send message to port : " + message);
             }
             //Ecriture de texte sur le port  
-            serialPort.Write((string)message);
+            serialPort.Write(message);
         }
 
         #endregion

@@ -250,11 +250,11 @@ namespace LorreNix.KFORCEPackage
                         // ReadByte notices a stop only after a byte arrives or the read times out.
                         if (_stopAllThreads) break;//stop this loop if thread stop
                         /// get data from serial port
-                        int number = serialPort.ReadByte();
+                        int receivedByte = serialPort.ReadByte();
                         // Bytes are appended as single characters until CompatibleName gives a
                         // verdict. A silent device never grows the buffer and ends on the 2000 ms
                         // read timeout instead.
-                        result += (char)number;
+                        result += (char)receivedByte;
 
                         /// if ascii name found or unexpected thing found
                         int foundName = CompatibleName(result);
@@ -515,14 +515,14 @@ namespace LorreNix.KFORCEPackage
         {
             // "X" gives uppercase hex. Single digits are padded to two, so 8 becomes "08" and 16
             // becomes "10".
-            string temp = dec.ToString("X");
-            if (temp.Length == 0)
+            string hex = dec.ToString("X");
+            if (hex.Length == 0)
                 return "00";
 
-            if (temp.Length == 1)
-                return "0" + temp;
+            if (hex.Length == 1)
+                return "0" + hex;
 
-            return temp;
+            return hex;
         }
 
         private bool Thread_Retry()
